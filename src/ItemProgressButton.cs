@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ItemProgressButton : MonoBehaviour {
+	public UISprite progress;
+
+	void OnEnable() {
+		int tutorialCount = Record.GetTutorialCount ();
+		progress.fillAmount = (float)tutorialCount / 30f;
+	}
+}
