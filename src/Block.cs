@@ -328,6 +328,8 @@ public class Block : MonoBehaviour
         int x = -1;
         int y = -1;
         bool bMove = false;
+        // No push state is left over from this block's last move.
+        isPush = false; lstPushPosX.Clear(); lstPushPosY.Clear(); lstPushTargetX.Clear(); lstPushTargetY.Clear(); lstPushOldPos.Clear(); lstPushNumber.Clear();
 
         TutorialInfo cTutorial = SingletonDestroy<GameManager>.Instance.tutorial.GetCurrentTutorialInfo();
         // During a tutorial, any direction other than the scripted one is ignored, and state stays
@@ -516,7 +518,7 @@ public class Block : MonoBehaviour
             UISprite sp = this.GetComponent<UISprite>();
             sp.spriteName = ((_enable == true) ? "num_c03" : "num_c02");
         }
-        else if (blockType == BLOCK_TYPE.WALL_AI)
+        else if (blockType == BLOCK_TYPE.WALL_AI || blockType == BLOCK_TYPE.WALL_FIXED || blockType == BLOCK_TYPE.WALL_FIXED2)
         {
         }
         else
@@ -1453,6 +1455,7 @@ public class Block : MonoBehaviour
 
     public void TweenPosBlockStop(int x, int y)
     {
+        SingletonDestroy<GameManager>.Instance.gameState = GAME_STATE.SCORE;
         StartCoroutine(TweenPosBlockStopStart(x, y));
     }
 

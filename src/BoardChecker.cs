@@ -58,7 +58,7 @@ public class BoardChecker
 			}
 			else if (_gameMode == GameMode.AI || _gameMode == GameMode.PVC)
 			{
-				if (GlobalDefine.difficultyAI == AIGameDifficulty._5x5)
+				if (GlobalDefine.difficultyAI == AIGameDifficulty._6x6)
 				{
 					wallCount = 2;
                     inputCount = 12;
@@ -94,7 +94,7 @@ public class BoardChecker
                 }
 				else if (_gameMode == GameMode.AI || _gameMode == GameMode.PVC)
 				{
-					if (GlobalDefine.difficultyAI == AIGameDifficulty._5x5)
+					if (GlobalDefine.difficultyAI == AIGameDifficulty._6x6)
 					{
                         wallPoint = UnityEngine.Random.Range(GlobalDefine.xCount * 2, GlobalDefine.xCount * (GlobalDefine.yCount - 2));
 					}
@@ -146,7 +146,7 @@ public class BoardChecker
                 }
 				else if (_gameMode == GameMode.AI || _gameMode == GameMode.PVC)
 				{
-					if (GlobalDefine.difficultyAI == AIGameDifficulty._5x5)
+					if (GlobalDefine.difficultyAI == AIGameDifficulty._6x6)
 					{
                         inputPoint = UnityEngine.Random.Range(GlobalDefine.xCount * 2, GlobalDefine.xCount * (GlobalDefine.yCount - 2));
 					}

@@ -25,6 +25,7 @@ public class Giveup : MonoBehaviour {
 	}
 
 	public void OnGiveup() {
+		Singleton<BackButton>.Instance.backEvent = oldEvent;
 		Singleton<SoundManager>.Instance.PlaySound ("button");
 		if (SingletonDestroy<GameManager>.Instance.IsAbleToGiveup()) {
 			SingletonDestroy<GameManager>.Instance.player[0].GiveupEffect(Giveup2);

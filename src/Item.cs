@@ -48,7 +48,7 @@ public class Item : MonoBehaviour {
 			return;
 		}
 
-		if (player.turn != SingletonDestroy<GameManager>.Instance.currPlayer.turn)
+		if (player.turn != SingletonDestroy<GameManager>.Instance.currPlayer.turn || isUsed)
 			return;
 
 		Singleton<SoundManager>.Instance.PlaySound ("button");

@@ -61,6 +61,11 @@ public class Main : MonoBehaviour {
 	}
 
 	public void UpdateButton() {
+		UpdateLockButton ();
+		if (Record.GetPlayerColor () < 0) {
+			acceptUI.isStart = true;
+			acceptUI.gameObject.SetActive (true);
+		}
 	}
 
 	public void FindGame() {
@@ -272,7 +277,7 @@ public class Main : MonoBehaviour {
 		int w = 0;
 		int l = 0;
 		int d = 0;
-		Record.GetWLD (out w, out l, out d);
+		Record.GetWLD (ref w, ref l, ref d);
 		
 		bw.Write (w);
 		bw.Write (l);

@@ -12,7 +12,7 @@ public class PutNumberEffect : MonoBehaviour {
 	public static int currNumber = 1;
 	public static System.Action<int, int> destroyCallback;
 	public static int posX, posY; // 배치될 위치.
-	public static PlayerColor currColor = PlayerColor.Black;
+	public static PlayerColor currColor = PlayerColor.BLUE;
 	[HideInInspector]public bool isFixed = false;
 
 	// Use this for initialization
@@ -22,7 +22,7 @@ public class PutNumberEffect : MonoBehaviour {
 		transform.localPosition = new Vector3(posX * GlobalDefine.blockSize, posY * GlobalDefine.blockSize, 0);
 
 		// 숫자셋팅.
-		string colorStr = currColor == PlayerColor.Black ? "a" : "b";
+		string colorStr = currColor == PlayerColor.BLUE ? "a" : "b";
 		// Numbers below 1 fall back to the num_10 or num_11 sprite, chosen by isFixed.
 		if(currNumber >= 1)
 		{

@@ -81,7 +81,7 @@ public class TurnGuide : MonoBehaviour
             }
         } else if (GlobalDefine.gameMode == GameMode.AI || GlobalDefine.gameMode == GameMode.LEVEL) {
 
-            if (GlobalDefine.difficultyAI == AIGameDifficulty._5x5) {
+            if (GlobalDefine.difficultyAI == AIGameDifficulty._6x6) {
                 return 20;
             }
             else if (GlobalDefine.difficultyAI == AIGameDifficulty._7x7) {

@@ -45,7 +45,7 @@ public class UndoTurn : MonoBehaviour {
 		PlayerColor color = PlayerColor.BLUE;
 
 		if(SingletonDestroy<GameManager>.Instance.currPlayer != null)
-			color = SingletonDestroy<GameManager>.Instance.currPlayer.turn == USER_TURN.PLAYER_1 ? GlobalDefine.playerColor : GlobalDefine.GetOpponentColor();
+			color = SingletonDestroy<GameManager>.Instance.currPlayer.turn == USER_TURN.WHITE ? GlobalDefine.playerColor : GlobalDefine.GetOpponentColor();
 
 		ColorManager.UpdateButtonColor(teamButtons, color);
 		ColorManager.UpdateSpriteColor(teamSprites, color);
@@ -147,6 +147,7 @@ public class UndoTurn : MonoBehaviour {
 					blockPrefab = blockInputPrefab;
 					break;
 					case Block.BLOCK_TYPE.WALL:
+					case Block.BLOCK_TYPE.WALL_FIXED: case Block.BLOCK_TYPE.WALL_FIXED2: case Block.BLOCK_TYPE.WALL_AI:
 					blockPrefab = blockWallPrefab;
 					break;
 
@@ -166,10 +167,11 @@ public class UndoTurn : MonoBehaviour {
 				Block block = ins.GetComponent<Block>();
 				block.posX = x;
 				block.posY = y;
+				block.blockType = blockInfo.blockType;
 
 				if(blockInfo.blockType == Block.BLOCK_TYPE.NUMBER)
 				{
-					ColorManager.UpdateNumberBlock(ins, blockInfo.number - 1, blockInfo.turn == USER_TURN.PLAYER_1 ? GlobalDefine.playerColor : GlobalDefine.GetOpponentColor() );
+					ColorManager.UpdateNumberBlock(ins, blockInfo.number - 1, blockInfo.turn == USER_TURN.WHITE ? GlobalDefine.playerColor : GlobalDefine.GetOpponentColor() );
 					block.turn = blockInfo.turn;
 				}
 

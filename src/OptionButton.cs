@@ -1,0 +1,19 @@
+using UnityEngine;
+
+// A menu tab: spriteName + team letter + "2" when chosen, + "1" when plain.
+public class OptionButton : MonoBehaviour {
+	public UISprite sprite;
+	public string spriteName;
+
+	public void Clicked() {
+		sprite.spriteName = spriteName + TeamLetter() + "2";
+	}
+
+	public void UpdateColor() {
+		sprite.spriteName = spriteName + TeamLetter() + "1";
+	}
+
+	string TeamLetter() {
+		return GlobalDefine.playerColor == PlayerColor.BLUE ? "a" : "b";
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// The menu's single play button (Main.singlePlayButton).
+public class PlayButton : MonoBehaviour {
+}
