@@ -72,6 +72,7 @@ public static class GlobalDefine {
 
 	// The device's country (current culture) decides whether the EU consent applies.
 	public static void InitRegion() {
+		CultureInfo.CurrentCulture.ClearCachedData();	// read anew: the culture may have changed since the last read
 		string country = RegionInfo.CurrentRegion.TwoLetterISORegionName;
 		isEU = System.Array.IndexOf(euCountries, country) >= 0;
 	}

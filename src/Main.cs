@@ -336,7 +336,7 @@ public class Main : MonoBehaviour {
 	}
 
 	public void OnClickYes() {
-		Record.SetPrivacyPolicy (0);
+		Record.SetPrivacyPolicy (1);
 
 		StartCoroutine (OpenStartWindow ());
 		//약관창을 닫고

@@ -44,6 +44,7 @@ public static class Play
 	// Every static field of the game and the stand-ins back to what a new process has.
 	static void ResetStatics()
 	{
+		Host.Reset();
 		if (initial == null)
 		{
 			initial = new List<object[]>();
@@ -54,7 +55,8 @@ public static class Play
 							if (!f.IsLiteral && !f.IsInitOnly)
 							{
 								object value = f.GetValue(null);
-								bool empty = value is System.Collections.ICollection && ((System.Collections.ICollection)value).Count == 0;
+								PropertyInfo count = (value == null) ? null : value.GetType().GetProperty("Count");
+								bool empty = count != null && (int)count.GetValue(value) == 0;
 								initial.Add(new object[] { f, value, empty });
 							}
 		}

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class ANAMusic {
 	static Dictionary<int, string> dicFile = new Dictionary<int, string>();
-	static HashSet<int> playing = new HashSet<int>();
+	static List<int> playing = new List<int>();
 	static int nextID;
 
 	// Loads at once and calls back with the new id.
@@ -27,7 +27,7 @@ public static class ANAMusic {
 
 	public static void play(int id, Action completionCallback) {
 		if (!dicFile.ContainsKey(id)) return;
-		playing.Add(id);
+		if (!playing.Contains(id)) playing.Add(id);
 		Debug.Log("music play " + dicFile[id]);
 	}
 
