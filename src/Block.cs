@@ -127,6 +127,8 @@ public class Block : MonoBehaviour
 
             MOVE_DIR moveDir = MOVE_DIR.LEFT;
             Block b = SingletonDestroy<GameManager>.Instance.currPath;
+            if ((b.blockType == BLOCK_TYPE.NUMBER) && (SingletonDestroy<GameManager>.Instance.currPlayer.turn != b.turn))
+                return;
             // Direction is taken from the first differing axis only; the empty cell is assumed to
             // lie on the selected block's row or column.
             if (b.posX < posX)
@@ -273,6 +275,8 @@ public class Block : MonoBehaviour
         }
         if (SingletonDestroy<GameManager>.Instance.gameState != GAME_STATE.PLAY)
             return;
+        if (Player.processing)
+            return;
 
         if ((SingletonDestroy<GameManager>.Instance.currPlayer.currItem != null) && (SingletonDestroy<GameManager>.Instance.currPlayer.currItem.itemType == ItemType.STOP))
             return;
@@ -369,6 +373,7 @@ public class Block : MonoBehaviour
             }
             else
             {
+                SingletonDestroy<GameManager>.Instance.gameState = GAME_STATE.PLAY;
                 return;
             }
         }

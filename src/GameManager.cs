@@ -231,6 +231,8 @@ public class GameManager : SingletonDestroy<GameManager> {
 			item.isSelected = false;
 			item.isUsed = (!itemGame || types[i] == ItemType.NONE);
 			item.GetComponent<UISprite>().spriteName = (types[i] == ItemType.NONE) ? "skill_x" : "skill_" + (int)types[i];
+			// Shown from now on: Item's Awake reads the double item, its Start keeps this sprite for RevertItem.
+			item.gameObject.SetActive(true);
 			ColorManager.SelectItem(item.gameObject, false);
 			if (item.isUsed && types[i] != ItemType.NONE)
 				ColorManager.UseItem(item.gameObject);

@@ -9,6 +9,8 @@ public class ItemStop : MonoBehaviour {
 	public Block parentBlock;
 
 	void OnClick() {
+		if (Player.processing || parentBlock.turn != SingletonDestroy<GameManager>.Instance.currPlayer.turn)
+			return;
 
 		//아이템을 소모하고
 		SingletonDestroy<GameManager>.Instance.currPlayer.currItem.UseItem();

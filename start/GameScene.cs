@@ -69,6 +69,7 @@ public static class GameScene
 		undo.teamSprites = new UISprite[] { Build.Sprite(undo.gameObject, "Bg", "popup_a1") };
 		undo.teamTextures = new UITexture[] { Build.Texture(undo.gameObject, "Tex") };
 		undo.teamButtons = YesNo(undo, "Yes", "OnUndoTurn", "No", "OnClose");
+		EventDelegate.Add(undo.teamButtons[0].onClick, new EventDelegate(undo, "OnClose"));	// yes closes it also when there is nothing to undo
 		gm.undoTurn = undo;
 
 		Giveup giveup = Build.Add<Giveup>(Popup(root, "Giveup"));
@@ -163,6 +164,7 @@ public static class GameScene
 			Item item = Build.Add<Item>(sprite.gameObject);
 			item.player = p;
 			item.itemCountSprite = Build.Sprite(sprite.gameObject, "Count", "itemx2_a", 40, 40).gameObject;
+			sprite.gameObject.SetActive(false);	// GameManager.SetPlayerItem shows it with its item
 			p.lstItem.Add(item);
 		}
 		p.scoreLabel = Build.Label(go, "Score", "0", 150, 0);

@@ -71,6 +71,12 @@ public static class MainScene
 		Main main = Build.Add<Main>(root);
 		main.teamSprites = new UISprite[] { Build.Sprite(root, "Bg", "main_bg_a") };
 		main.login = Build.Label(root, "Login", "", 0, 560);
+		// The title's sparkles: a team-coloured star sprite and a star texture, both animated.
+		Sparkle sparkle = Build.Add<Sparkle>(Build.Child(root, "Sparkle", -150, 400));
+		sparkle.sprite = Build.Sprite(sparkle.gameObject, "Star", "star_ra01");
+		SparkleTex sparkleTex = Build.Add<SparkleTex>(Build.Child(root, "SparkleTex", 150, 400));
+		sparkleTex.tex = Build.Texture(sparkleTex.gameObject, "Star");
+		sparkleTex.textures = new Texture2D[] { Build.Tex("sparkle_01"), Build.Tex("sparkle_02"), Build.Tex("sparkle_03") };
 		main.teamWidgets = new UIWidget[] { main.login };
 		main.findingGame = Build.Label(root, "FindingGame", "Finding a game").gameObject;
 		main.findingGame.SetActive(false);

@@ -53,7 +53,7 @@ public static class Program
 	}
 
 	// runs one command; returns the game time to play after it
-	static float Command(string line)
+	public static float Command(string line)
 	{
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		string rest = line.Substring(w[0].Length).Trim();

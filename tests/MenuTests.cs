@@ -242,7 +242,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void LogViewerShowsTheLastTenLinesAndTheSpinnerTurns()
+	public void LogViewerShowsTheLastTenLinesAndTheSpinnerAndSparklesTurn()
 	{
 		Play.Run("click Main/Info;click Main/Info;click Main/Info;click Main/Info;click Main/Info;click Main/Info;click Main/Info;click Main/Info", new object[] { GlobalDefine.PLAYER_COLOR, 1 });
 		string[] lines = GameObject.FindObjectOfType<LogViewer>().label.text.TrimEnd('\n').Split('\n');
@@ -253,6 +253,13 @@ public class MenuTests
 		loading.SetActive(true);
 		Host.Run(0.5f);
 		Assert.Equal(90f, loading.GetComponent<Loading>().tex.transform.localRotation.eulerAngles.z);
+		UISprite star = GameObject.FindObjectOfType<Sparkle>().sprite;
+		UITexture starTex = GameObject.FindObjectOfType<SparkleTex>().tex;
+		string[] frames = { star.spriteName, starTex.mainTexture.name };
+		Host.Run(0.1f);
+		Assert.StartsWith("star_rb0", star.spriteName);
+		Assert.NotEqual(frames[0], star.spriteName);
+		Assert.NotEqual(frames[1], starTex.mainTexture.name);
 	}
 
 	[Fact]

@@ -39,6 +39,19 @@ public static class Play
 
 	public static GameManager Game { get { return SingletonDestroy<GameManager>.Instance; } }
 
+	// Goes on typing commands (';'-separated) into the start that Run left running; what they printed.
+	public static string Then(string commands)
+	{
+		StringBuilder output = new StringBuilder();
+		Host.Output = line => output.AppendLine(line);
+		foreach (string line in commands.Split(';'))
+		{
+			output.AppendLine("> " + line);
+			Host.Run(Program.Command(line));
+		}
+		return output.ToString();
+	}
+
 	static List<object[]> initial;
 
 	// Every static field of the game and the stand-ins back to what a new process has.
