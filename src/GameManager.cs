@@ -265,6 +265,8 @@ public class GameManager : SingletonDestroy<GameManager> {
 		if (GetOpponentPlayer().turnCount > 0)
 			currPlayer = GetOpponentPlayer();
 		gameState = GAME_STATE.PLAY;
+		// A spent or dropped BLOCK item leaves no wall shown as movable.
+		EnableBlock(currPlayer.currItem != null && currPlayer.currItem.itemType == ItemType.BLOCK);
 		player[0].avatar.ResetTurn(currPlayer == player[0]);
 		player[1].avatar.ResetTurn(currPlayer == player[1]);
 		EnableGiveup(true);

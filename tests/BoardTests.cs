@@ -152,6 +152,8 @@ public class BoardTests
 		Assert.Equal("..#..../......./......./......./......./......./......./...A.../.....23/.....1#", Map(10));
 		Assert.Equal(new[] { "skill_c1", "skill_c3", "skill_c2", "skill_c4" },
 			new[] { Sprite(P(0).lstItem[0]), Sprite(P(0).lstItem[1]), Sprite(P(1).lstItem[0]), Sprite(P(1).lstItem[1]) });
+		// once the BLOCK item is spent no wall is shown as movable
+		Assert.DoesNotContain(Play.Game.lstBlocks, b => b.GetComponent<UISprite>().spriteName == "num_c03");
 		// a spent item cannot be picked again
 		Play.Then("click Game/Player1/Item0");
 		Assert.Null(P(0).currItem);
