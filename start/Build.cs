@@ -71,7 +71,7 @@ public static class Build
 	// a blank placeholder texture with that name
 	public static Texture2D Tex(string name)
 	{
-		Texture2D tex = new Texture2D(2, 2);
+		Texture2D tex = new Texture2D();
 		tex.name = name;
 		return tex;
 	}

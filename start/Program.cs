@@ -272,10 +272,9 @@ public static class Program
 	static string Value(Type t, object v)
 	{
 		if (t == typeof(float)) return ((float)v).ToString("0.###", CultureInfo.InvariantCulture);
-		if (t == typeof(double)) return ((double)v).ToString("0.###", CultureInfo.InvariantCulture);
 		if (t.IsPrimitive || t.IsEnum) return Convert.ToString(v, CultureInfo.InvariantCulture);
 		if (t == typeof(string)) return v == null ? "null" : "\"" + v + "\"";
-		if (t == typeof(Color) || t == typeof(Vector2) || t == typeof(Vector3) || t == typeof(Vector4)) return v.ToString();
+		if (t == typeof(Color) || t == typeof(Vector3) || t == typeof(Vector4)) return v.ToString();
 		if (typeof(Texture).IsAssignableFrom(t)) return (Texture)v == null ? "null" : ((Texture)v).name;
 		if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))) return v == null ? "null" : "[" + ((ICollection)v).Count + "]";
 		return null;

@@ -19,9 +19,7 @@ namespace GoogleMobileAds.Api {
 
 	public enum AdPosition { Top, Bottom }
 
-	public class AdFailedToLoadEventArgs : EventArgs {
-		public string Message;
-	}
+	public class AdFailedToLoadEventArgs : EventArgs { }
 
 	public class BannerView {
 		public event EventHandler<EventArgs> OnAdLoaded;

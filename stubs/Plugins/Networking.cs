@@ -1,7 +1,4 @@
-// Stands in for the engine's networking: a script with state to send, and the byte buffers it writes and reads.
-using System;
-using System.Collections.Generic;
-
+// Stands in for the engine's networking: a script with state to send, and the writer and reader it is handed.
 namespace UnityEngine.Networking {
 	public class NetworkBehaviour : MonoBehaviour {
 		// True when something was written.
@@ -10,25 +7,12 @@ namespace UnityEngine.Networking {
 	}
 
 	public class NetworkWriter {
-		List<byte> buffer = new List<byte>();
-
-		public int Position { get { return buffer.Count; } }
-
-		public void Write(int value) { buffer.AddRange(BitConverter.GetBytes(value)); }
-
-		public byte[] ToArray() { return buffer.ToArray(); }
+		public int Position;
 	}
 
 	public class NetworkReader {
-		byte[] buffer;
 		public int Position;
 
-		public NetworkReader(byte[] buffer) { this.buffer = buffer; }
-
-		public int ReadInt32() {
-			int value = BitConverter.ToInt32(buffer, Position);
-			Position += 4;
-			return value;
-		}
+		public NetworkReader(byte[] buffer) { }
 	}
 }

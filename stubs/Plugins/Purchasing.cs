@@ -10,7 +10,6 @@ namespace UnityEngine.Purchasing {
 
 	public interface IStoreListener {
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-		void OnInitializeFailed(InitializationFailureReason error);
 		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args);
 		void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
 	}
@@ -30,7 +29,6 @@ namespace UnityEngine.Purchasing {
 
 	public class ProductDefinition {
 		public string id, storeSpecificId;
-		public ProductType type;
 	}
 
 	public class Product {
@@ -64,7 +62,7 @@ namespace UnityEngine.Purchasing {
 		public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(); }
 
 		public ConfigurationBuilder AddProduct(string id, ProductType type) {
-			products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id, type = type } });
+			products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id } });
 			return this;
 		}
 	}

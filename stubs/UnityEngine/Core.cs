@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object o) { return ReferenceEquals(this, o); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Instantiate(original); }
 		public static void Destroy(Object obj) { if (obj) Host.toDestroy.Add(obj); }
@@ -46,7 +45,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		public readonly Transform transform;
 
-		public GameObject() : this("New Game Object") { }
 		// a new root of the current scene, active
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool root)
@@ -110,10 +108,8 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public Quaternion localRotation = Quaternion.identity;
 
-		public Transform parent { get { return _parent; } set { SetParent(value); } }
-		// keeps localPosition as it is
-		public void SetParent(Transform p, bool worldPositionStays = true) { Host.SetParent(this, p); }
-		public int childCount { get { return children.Count; } }
+		// setting it keeps localPosition as it is
+		public Transform parent { get { return _parent; } set { Host.SetParent(this, value); } }
 		public Transform GetChild(int index) { return children[index]; }
 		public Transform root { get { return (object)_parent == null ? this : _parent.root; } }
 		public Vector3 lossyScale { get { return (object)_parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale); } }
@@ -146,7 +142,6 @@ namespace UnityEngine
 	{
 		// runs to its first yield at once
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 	}
 
 	public class Collider : Component
@@ -171,19 +166,12 @@ namespace UnityEngine
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.clear; }
 	}
 
-	public class Texture : Object
-	{
-		public int width, height;
-	}
+	public class Texture : Object { }
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Texture { }
 
 	public class TextAsset : Object
 	{
-		public string text { get; internal set; }
 		public byte[] bytes { get; internal set; }
 	}
 

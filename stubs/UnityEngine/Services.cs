@@ -9,8 +9,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Host.DeltaTime; } }
-		public static float time { get { return (float)Host.time; } }
-		public static int frameCount { get { return Host.frameCount; } }
 	}
 
 	// one line to Host.Output, then Application.logMessageReceived
@@ -57,9 +55,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
-		public static void DeleteAll() { values.Clear(); }
 
 		public static void Save()
 		{
@@ -115,11 +110,9 @@ namespace UnityEngine
 			{
 				string file = Path.Combine(Host.DataPath, path + ext);
 				if (!File.Exists(file)) continue;
-				byte[] bytes = File.ReadAllBytes(file);
 				TextAsset asset = new TextAsset();
 				asset.name = Path.GetFileName(path);
-				asset.bytes = bytes;
-				asset.text = new StreamReader(new MemoryStream(bytes)).ReadToEnd();
+				asset.bytes = File.ReadAllBytes(file);
 				return asset;
 			}
 			return null;
