@@ -36,6 +36,7 @@ public class AddTurn : MonoBehaviour
 
     public void OnClickAddTurn()
     {
+        Singleton<BackButton>.Instance.backEvent = oldEvent;
         Singleton<SoundManager>.Instance.PlaySound("button");
         Singleton<UnityAdsManager>.Instance.ShowRewardedVideo(SingletonDestroy<GameManager>.Instance.AddTurn);
         gameObject.SetActive(false);

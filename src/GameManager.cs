@@ -195,7 +195,7 @@ public class GameManager : SingletonDestroy<GameManager> {
 		turnGuide.gameObject.SetActive(true);
 	}
 
-	bool IsSolo()
+	public bool IsSolo()
 	{
 		return GlobalDefine.gameMode == GameMode.SINGLE && Record.GetTutorialCount() < 2;
 	}

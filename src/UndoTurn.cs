@@ -101,9 +101,11 @@ public class UndoTurn : MonoBehaviour {
 			player2.numberCount = numberCountPlayer2;
 			player2.UpdateScore();
 
-		// turnCount goes up by one for each player rather than being restored from the snapshot.
+		// turnCount goes up by one for each player (player 1 alone in a solo lesson) rather than being
+		// restored from the snapshot.
 		player1.turnCount += 1;
-		player2.turnCount += 1;
+		if(!SingletonDestroy<GameManager>.Instance.IsSolo())
+			player2.turnCount += 1;
 
 		// remove score that calculated
 		for(int i = 0; i < lstScorePlayer1.Count; i++)
@@ -203,6 +205,7 @@ public class UndoTurn : MonoBehaviour {
 		numberCountPlayer2 = player2_.numberCount;
 
 		lstPlayer1.Clear();
+		lstScorePlayer1.Clear(); lstScorePlayer2.Clear();	// only scores made after this snapshot are taken back
 
 		for(int i = 0; i < SingletonDestroy<GameManager>.Instance.lstBlocks.Count; i++)
 		{

@@ -182,6 +182,17 @@ public class BoardTests
 	}
 
 	[Fact]
+	public void UndoAfterTheOtherPlayerPlacesKeepsTheLinesMadeBeforeIt()
+	{
+		Game("i......",
+		     "12...3.");
+		Play.Then("drag 500 0 left;wait 7;tap 0 100;wait 3;click Game/UndoButton;click Game/UndoTurn/Yes;wait 1");
+		Assert.Equal("i....../123....", Map(2));
+		Assert.Equal(123, P(0).score);
+		Assert.Equal(new List<int> { 123 }, P(0).lstScore);
+	}
+
+	[Fact]
 	public void Job23_TwoPeopleTakeTurnsEachWithTheirOwnItems()
 	{
 		Game("i......",

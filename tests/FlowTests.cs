@@ -104,6 +104,24 @@ public class FlowTests
 		Assert.Equal(8, Play.Pref(GlobalDefine.TUTORIAL_COUNT));
 	}
 
+	// jobs 20 and 25: after the video the back key goes home, not to the closed popup
+	[Fact]
+	public void AfterTheAddTurnVideoTheBackKeyGoesHome()
+	{
+		Play.Run(Single + "click Game/SelectItem/PlayNormal;wait 1;click Game/TurnGuide;wait 1", Prefs(GlobalDefine.TUTORIAL_COUNT, 7));
+		Play.Game.player[0].turnCount = Play.Game.player[1].turnCount = 1;
+		string output = Play.Then(TapInput() + "wait 8;click Game/AddTurn/Video;wait 1;key escape;wait 1;show Main/Single");
+		Assert.Contains("Single local=", output);
+	}
+
+	// job 18 in a lesson played alone: the undo gives the computer no turn
+	[Fact]
+	public void AnUndoInLessonOneGivesTheComputerNoTurn()
+	{
+		Play.Run(Single + "click Game/SelectItem/Play;wait 1;click Game/TurnGuide;wait 1;tap 300 700;wait 2;click Game/UndoButton;click Game/UndoTurn/Yes;wait 1", Prefs(GlobalDefine.TUTORIAL_COUNT, 1));
+		Assert.Equal(new[] { 7, 0 }, new[] { Play.Game.player[0].turnCount, Play.Game.player[1].turnCount });
+	}
+
 	// job 21: lesson 1 ends at its first lines, beats the stored high score, shows the effect, then the panel
 	[Fact]
 	public void LessonOneEndsAtItsLinesCountsTheGameAndShowsTheNewHighScore()
