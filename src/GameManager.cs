@@ -159,14 +159,8 @@ public class GameManager : SingletonDestroy<GameManager> {
 			{
 				Block.BLOCK_TYPE type = types[x + y * xCount];
 				GameObject prefab = (type == Block.BLOCK_TYPE.EMPTY) ? blockEmptyPrefab : ((type == Block.BLOCK_TYPE.INPUT) ? blockInputPrefab : blockWallPrefab);
-				GameObject go = Instantiate(prefab);
-				go.transform.parent = board;
-				go.transform.localScale = Vector3.one;
-				go.transform.localPosition = new Vector3(x * GlobalDefine.blockSize, y * GlobalDefine.blockSize, 0f);
-				Block b = go.GetComponent<Block>();
+				Block b = CreateBlock(prefab, x, y);
 				b.blockType = type;
-				b.posX = x;
-				b.posY = y;
 				lstBlocks.Add(b);
 			}
 		}
@@ -193,6 +187,21 @@ public class GameManager : SingletonDestroy<GameManager> {
 		currPlayer = player[0];
 		gameState = GAME_STATE.READY;
 		turnGuide.gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// A block made from prefab, resting on cell (x, y) of the board.
+	/// </summary>
+	public Block CreateBlock(GameObject prefab, int x, int y)
+	{
+		GameObject go = Instantiate(prefab);
+		go.transform.parent = board;
+		go.transform.localScale = Vector3.one;
+		go.transform.localPosition = new Vector3(x * GlobalDefine.blockSize, y * GlobalDefine.blockSize, 0f);
+		Block b = go.GetComponent<Block>();
+		b.posX = x;
+		b.posY = y;
+		return b;
 	}
 
 	public bool IsSolo()

@@ -66,15 +66,9 @@ public class Player : MonoBehaviour {
 		int index = x + y * GlobalDefine.xCount;
 		Destroy(gm.lstBlocks[index].gameObject);
 
-		GameObject go = Instantiate((GameObject)Resources.Load("Prefabs/Block" + number));
-		go.transform.parent = gm.board;
-		go.transform.localScale = Vector3.one;
-		go.transform.localPosition = new Vector3(x * GlobalDefine.blockSize, y * GlobalDefine.blockSize, 0f);
-		Block b = go.GetComponent<Block>();
-		b.posX = x;
-		b.posY = y;
+		Block b = gm.CreateBlock((GameObject)Resources.Load("Prefabs/Block" + number), x, y);
 		b.turn = turn;
-		ColorManager.UpdateNumberBlock(go, number - 1, GetColor());
+		ColorManager.UpdateNumberBlock(b.gameObject, number - 1, GetColor());
 		gm.lstBlocks[index] = b;
 		b.CkechScoreForPuttedBlock();
 	}

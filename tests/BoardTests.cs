@@ -25,13 +25,7 @@ public class BoardTests
 			string row = y < rows.Length ? rows[rows.Length - 1 - y] : "";
 			char c = x < row.Length ? row[x] : '.';
 			string name = c == '#' ? "BlockWall" : c == 'i' ? "BlockInput" : c == '.' ? "BlockEmpty" : "Block" + (char.IsDigit(c) ? c - '0' : c - 'A' + 1);
-			GameObject go = Object.Instantiate((GameObject)Resources.Load("Prefabs/" + name));
-			go.transform.parent = gm.board;
-			go.transform.localScale = Vector3.one;
-			go.transform.localPosition = new Vector3(x * GlobalDefine.blockSize, y * GlobalDefine.blockSize, 0f);
-			Block b = go.GetComponent<Block>();
-			b.posX = x;
-			b.posY = y;
+			Block b = gm.CreateBlock((GameObject)Resources.Load("Prefabs/" + name), x, y);
 			b.turn = char.IsUpper(c) ? USER_TURN.RED : USER_TURN.WHITE;
 			gm.lstBlocks.Add(b);
 		}
