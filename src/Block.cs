@@ -184,14 +184,12 @@ public class Block : MonoBehaviour
     }
 
     /// <summary>
-    /// Pressing the selected block deselects it; pressing any other block selects it and shows its
-    /// paths.
+    /// Pressing the selected block deselects it; pressing any other number or wall selects it and
+    /// shows its paths.
     /// </summary>
     public void OnPressBlock()
     {
-        if (blockType == BLOCK_TYPE.INPUT)
-            return;
-        if (blockType == BLOCK_TYPE.EMPTY)
+        if ((blockType != BLOCK_TYPE.NUMBER) && (blockType != BLOCK_TYPE.WALL))
             return;
         if (SingletonDestroy<GameManager>.Instance.gameState != GAME_STATE.PLAY)
             return;
@@ -333,7 +331,13 @@ public class Block : MonoBehaviour
         int y = -1;
         bool bMove = false;
         // No push state is left over from this block's last move.
-        isPush = false; lstPushPosX.Clear(); lstPushPosY.Clear(); lstPushTargetX.Clear(); lstPushTargetY.Clear(); lstPushOldPos.Clear(); lstPushNumber.Clear();
+        isPush = false;
+        lstPushPosX.Clear();
+        lstPushPosY.Clear();
+        lstPushTargetX.Clear();
+        lstPushTargetY.Clear();
+        lstPushOldPos.Clear();
+        lstPushNumber.Clear();
 
         TutorialInfo cTutorial = SingletonDestroy<GameManager>.Instance.tutorial.GetCurrentTutorialInfo();
         // During a tutorial, any direction other than the scripted one is ignored, and state stays
@@ -523,7 +527,7 @@ public class Block : MonoBehaviour
             UISprite sp = this.GetComponent<UISprite>();
             sp.spriteName = ((_enable == true) ? "num_c03" : "num_c02");
         }
-        else if (blockType == BLOCK_TYPE.WALL_AI || blockType == BLOCK_TYPE.WALL_FIXED || blockType == BLOCK_TYPE.WALL_FIXED2)
+        else if (blockType == BLOCK_TYPE.WALL_AI)
         {
         }
         else

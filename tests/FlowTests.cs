@@ -16,6 +16,15 @@ public class FlowTests
 		return prefs.ToArray();
 	}
 
+	// a SINGLE EASY game after the lessons, on the board of a seeded draw, player 1 to move
+	static GameManager SingleGame()
+	{
+		Play.Run(Single, Prefs(GlobalDefine.TUTORIAL_COUNT, 7));
+		Random.InitState(1);
+		Play.Then("click Game/SelectItem/PlayNormal;wait 1;click Game/TurnGuide;wait 1");
+		return Play.Game;
+	}
+
 	// a tap on the first input cell
 	static string TapInput()
 	{
@@ -88,10 +97,7 @@ public class FlowTests
 	[Fact]
 	public void WhenTurnsRunOutTheVideoGivesEachATurnAndClosingEndsTheGame()
 	{
-		Play.Run(Single, Prefs(GlobalDefine.TUTORIAL_COUNT, 7));
-		Random.InitState(1);
-		Play.Then("click Game/SelectItem/PlayNormal;wait 1;click Game/TurnGuide;wait 1");
-		GameManager gm = Play.Game;
+		GameManager gm = SingleGame();
 		gm.player[0].turnCount = 1;
 		gm.player[1].turnCount = 1;
 		string output = Play.Then(TapInput() + "wait 8;show Game/AddTurn;click Game/AddTurn/Video;wait 1;show Game/Player1/Turn;show Game/Player2/Turn");
@@ -102,6 +108,21 @@ public class FlowTests
 		Assert.Equal(2, output.Split("\nAI ").Length - 1);
 		Assert.Contains("Game end (SINGLE): END", output);
 		Assert.Equal(8, Play.Pref(GlobalDefine.TUTORIAL_COUNT));
+	}
+
+	// jobs 14 and 15: the fixed walls of the frame take no input
+	[Fact]
+	public void AFixedWallOfTheFrameIsNeitherSelectedNorMoved()
+	{
+		GameManager gm = SingleGame();
+		Block wall = gm.lstBlocks.Find(b => b.posY == 1 && gm.GetBlock(b.posX, 2).blockType == Block.BLOCK_TYPE.EMPTY);
+		Assert.Equal(Block.BLOCK_TYPE.WALL_FIXED, wall.blockType);
+		string before = string.Join(",", gm.lstBlocks.ConvertAll(b => b.blockType));
+		Play.Then("tap " + wall.posX * 100 + " 100");
+		Assert.Null(gm.currPath);
+		Play.Then("tap " + wall.posX * 100 + " 200;wait 3");
+		Assert.Equal(before, string.Join(",", gm.lstBlocks.ConvertAll(b => b.blockType)));
+		Assert.Same(gm.player[0], gm.currPlayer);
 	}
 
 	// jobs 20 and 25: after the video the back key goes home, not to the closed popup
