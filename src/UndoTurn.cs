@@ -149,7 +149,9 @@ public class UndoTurn : MonoBehaviour {
 					blockPrefab = blockInputPrefab;
 					break;
 					case Block.BLOCK_TYPE.WALL:
-					case Block.BLOCK_TYPE.WALL_FIXED: case Block.BLOCK_TYPE.WALL_FIXED2: case Block.BLOCK_TYPE.WALL_AI:
+					case Block.BLOCK_TYPE.WALL_FIXED:
+					case Block.BLOCK_TYPE.WALL_FIXED2:
+					case Block.BLOCK_TYPE.WALL_AI:
 					blockPrefab = blockWallPrefab;
 					break;
 
@@ -205,7 +207,9 @@ public class UndoTurn : MonoBehaviour {
 		numberCountPlayer2 = player2_.numberCount;
 
 		lstPlayer1.Clear();
-		lstScorePlayer1.Clear(); lstScorePlayer2.Clear();	// only scores made after this snapshot are taken back
+		// only scores made after this snapshot are taken back
+		lstScorePlayer1.Clear();
+		lstScorePlayer2.Clear();
 
 		for(int i = 0; i < SingletonDestroy<GameManager>.Instance.lstBlocks.Count; i++)
 		{
