@@ -14,7 +14,7 @@ public static class ColorManager {
 		dicSpriteName["itemx2_effect_a"] = "itemx2_effect_b";
 	}
 
-	static string TeamLetter(PlayerColor color) {
+	public static string TeamLetter(PlayerColor color) {
 		return color == PlayerColor.BLUE ? "a" : "b";
 	}
 

@@ -16,7 +16,7 @@ public class ItemSelectUI : MonoBehaviour {
 	// Selected: the team's sprite and the check mark; not selected: grey ("skill_c1").
 	public void UpdateUI() {
 		PlayerColor color = isPlayer2 ? GlobalDefine.GetOpponentColor() : GlobalDefine.playerColor;
-		string team = isSelected ? (color == PlayerColor.BLUE ? "a" : "b") : "c";
+		string team = isSelected ? ColorManager.TeamLetter(color) : "c";
 		if (sprite != null)
 			sprite.spriteName = "skill_" + team + (int)itemType;
 		if (check != null)

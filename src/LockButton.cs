@@ -7,7 +7,7 @@ public class LockButton : MonoBehaviour {
 	public string spriteName;	// e.g. "vs_" -> "vs_a" / "vs_b" / "vs_c"
 
 	public void UpdateButtonColor(bool unlocked) {
-		string name = spriteName + (unlocked ? (GlobalDefine.playerColor == PlayerColor.BLUE ? "a" : "b") : "c");
+		string name = spriteName + (unlocked ? ColorManager.TeamLetter(GlobalDefine.playerColor) : "c");
 		sprite.spriteName = name;
 		button.normalSprite = name;
 		button.hoverSprite = name;

@@ -6,14 +6,10 @@ public class OptionButton : MonoBehaviour {
 	public string spriteName;
 
 	public void Clicked() {
-		sprite.spriteName = spriteName + TeamLetter() + "2";
+		sprite.spriteName = spriteName + ColorManager.TeamLetter(GlobalDefine.playerColor) + "2";
 	}
 
 	public void UpdateColor() {
-		sprite.spriteName = spriteName + TeamLetter() + "1";
-	}
-
-	string TeamLetter() {
-		return GlobalDefine.playerColor == PlayerColor.BLUE ? "a" : "b";
+		sprite.spriteName = spriteName + ColorManager.TeamLetter(GlobalDefine.playerColor) + "1";
 	}
 }
