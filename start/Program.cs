@@ -131,11 +131,7 @@ public static class Program
 		point = point + dir * GlobalDefine.blockSize;
 		UICamera.lastHit.point = point;
 		if (go.activeInHierarchy)
-		{
 			go.SendMessage("OnDragEnd");
-			UIEventTrigger trigger = go.GetComponent<UIEventTrigger>();
-			if (trigger != null) Execute(trigger.onDragEnd);
-		}
 		Press(go, point, false);
 	}
 
@@ -145,7 +141,7 @@ public static class Program
 		if (!go.activeInHierarchy) return;
 		go.SendMessage("OnPress", pressed);
 		UIEventTrigger trigger = go.GetComponent<UIEventTrigger>();
-		if (trigger != null) Execute(pressed ? trigger.onPress : trigger.onRelease);
+		if (trigger != null && pressed) Execute(trigger.onPress);
 	}
 
 	static void Clicked(GameObject go)

@@ -41,16 +41,13 @@ public class UIButton : MonoBehaviour {
 	// Clickable while its collider is enabled.
 	public bool isEnabled {
 		get { BoxCollider box = GetComponent<BoxCollider>(); return enabled && box != null && box.enabled; }
-		set { BoxCollider box = GetComponent<BoxCollider>(); if (box != null) box.enabled = value; }
 	}
 }
 
-// The host runs these lists with its press, release, click and drag; the component does nothing.
+// The host runs these lists with its press and click; the component does nothing.
 public class UIEventTrigger : MonoBehaviour {
 	public List<EventDelegate> onPress = new List<EventDelegate>();
-	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	public List<EventDelegate> onDragEnd = new List<EventDelegate>();
 }
 
 public static class UICamera {

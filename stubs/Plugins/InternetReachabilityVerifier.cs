@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public class InternetReachabilityVerifier : MonoBehaviour {
-	public enum Status { Offline, PendingVerification, Error, Mismatch, NetVerified }
+	public enum Status { Offline, NetVerified }
 
 	public Status status = Status.NetVerified;
 }

@@ -116,12 +116,6 @@ namespace UnityEngine
 		public Vector3 position
 		{
 			get { return (object)_parent == null ? localPosition : _parent.position + Vector3.Scale(localPosition, _parent.lossyScale); }
-			set
-			{
-				if ((object)_parent == null) { localPosition = value; return; }
-				Vector3 d = value - _parent.position, s = _parent.lossyScale;
-				localPosition = new Vector3(s.x != 0 ? d.x / s.x : 0, s.y != 0 ? d.y / s.y : 0, s.z != 0 ? d.z / s.z : 0);
-			}
 		}
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
