@@ -617,7 +617,7 @@ public class BoardChecker
         }
 
         // left top
-        if (bi.x > 0 && bi.y < GlobalDefine.yCount - 2)
+        if (bi.x > 0 && bi.y < GlobalDefine.yCount - 1)
         {
             int neihborIndex = CheckBoundedNeighbor(-1, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
@@ -630,7 +630,7 @@ public class BoardChecker
         }
 
         // Top
-        if (bi.y < GlobalDefine.yCount - 2)
+        if (bi.y < GlobalDefine.yCount - 1)
         {
             int neihborIndex = CheckBoundedNeighbor(0, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
@@ -643,7 +643,7 @@ public class BoardChecker
         }
 
         // Top right
-        if (bi.x < GlobalDefine.xCount - 2 && bi.y < GlobalDefine.yCount - 2)
+        if (bi.x < GlobalDefine.xCount - 1 && bi.y < GlobalDefine.yCount - 1)
         {
             int neihborIndex = CheckBoundedNeighbor(1, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
@@ -656,7 +656,7 @@ public class BoardChecker
         }
 
         // Right
-        if (bi.x < GlobalDefine.xCount - 2)
+        if (bi.x < GlobalDefine.xCount - 1)
         {
             int neihborIndex = CheckBoundedNeighbor(1, 0, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
@@ -669,7 +669,7 @@ public class BoardChecker
         }
 
         // Right bottom
-        if (bi.x < GlobalDefine.xCount - 2 && bi.y > 0)
+        if (bi.x < GlobalDefine.xCount - 1 && bi.y > 0)
         {
             int neihborIndex = CheckBoundedNeighbor(1, -1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 

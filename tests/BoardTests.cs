@@ -408,4 +408,19 @@ public class BoardTests
 		Play.Then("click Game/Player1/Item0");
 		Assert.Null(P(0).currItem);
 	}
+
+	// new boards: a pocket walled off in the top row or the last column is found, so the board is drawn again
+	[Fact]
+	public void APocketSealedInTheTopRowOrTheLastColumnIsFound()
+	{
+		// (6,8)-(6,9) behind walls at x 5 and (6,7); (5,0)-(6,0) behind (4,0) and row 1
+		int[][] walls = { new[] { 0, 6, 5, 7, 6, 7, 0, 8, 5, 8, 3, 9, 5, 9 }, new[] { 4, 0, 4, 1, 5, 1, 6, 1, 5, 2, 6, 4, 6, 6 } };
+		foreach (int[] w in walls)
+		{
+			List<int> cells = new List<int>();
+			for (int i = 0; i < w.Length; i += 2)
+				cells.Add(w[i] + w[i + 1] * GlobalDefine.xCount);
+			Assert.True(BoardChecker.CheckWall(cells));
+		}
+	}
 }
