@@ -85,10 +85,12 @@ public class FlowTests
 	[Fact]
 	public void GivingUpAnAIGamePlaysTheEffectAndRecordsALoss()
 	{
-		string output = Play.Run(AI + "click Game/SelectItem/PlayNormal;wait 1;click Game/GiveupButton;click Game/Giveup/Yes;show Game/ScreenEffect(Clone);wait 2",
+		string output = Play.Run(AI + "click Game/SelectItem/PlayNormal;wait 1;click Game/GiveupButton;click Game/Giveup/Yes;show Game/ScreenEffect(Clone);wait 2;key escape;wait 1;show Main/Single",
 			Prefs(GlobalDefine.TUTORIAL_COUNT, 12));
 		Assert.Contains("ScreenEffect(Clone) local=", output);
 		Assert.Contains("Game end (AI): LOSE", output);
+		// the popup gave the back key back: it goes home
+		Assert.Contains("Single local=", output);
 		Assert.Equal(1, Play.Pref(GlobalDefine.LOSE_COUNT));
 		Assert.Equal(1, Play.Pref(GlobalDefine.AI_GAME_COUNT));
 	}
