@@ -140,11 +140,15 @@ public class Item : MonoBehaviour {
 		if (itemCount > 1) {
 			//여러개를 사용해야 하는 경우
 			itemCount -= 1;
-			itemCountSprite.SetActive(itemCount > 1);
+			if (itemCountSprite != null) {
+				itemCountSprite.SetActive(itemCount > 1);
+			}
 		}
 		else {
 			//모두 사용해서 버튼을 완전히 비활성화 해야 하는 경우
-			itemCountSprite.SetActive(itemCount > 1);
+			if (itemCountSprite != null) {
+				itemCountSprite.SetActive(itemCount > 1);
+			}
 			isUsed = true;
 			ColorManager.UseItem(gameObject);
 			player.currItem = null;
