@@ -13,6 +13,7 @@ public class SoomoaChar : MonoBehaviour
     public GameObject[] eye;
     public GameObject[] mouse;
     private bool animating;
+    Coroutine scoreAni;
     public bool isPlayMenu;
     public bool isOpponent;
     public Transform eyePos;
@@ -39,6 +40,14 @@ public class SoomoaChar : MonoBehaviour
         // character and not every user of the shared material.
         foreach (UITexture t in tex) {
             t.material = MonoBehaviour.Instantiate(t.material) as Material;
+        }
+    }
+
+    // The copies made in Awake go with this character.
+    void OnDestroy()
+    {
+        foreach (UITexture t in tex) {
+            Destroy(t.material);
         }
     }
 
@@ -147,6 +156,7 @@ public class SoomoaChar : MonoBehaviour
 
     public void Check()
     {
+        SetDefault();
         mouse[0].SetActive(false);
         mouse[1].SetActive(true);
         isDefault = false;
@@ -161,6 +171,7 @@ public class SoomoaChar : MonoBehaviour
 
     public void Win()
     {
+        SetDefault();
         eye[0].SetActive(false);
         eye[1].SetActive(true);
         mouse[0].SetActive(false);
@@ -170,6 +181,7 @@ public class SoomoaChar : MonoBehaviour
 
     public void Lose()
     {
+        SetDefault();
         eye[0].SetActive(false);
         eye[2].SetActive(true);
         mouse[0].SetActive(false);
@@ -179,9 +191,13 @@ public class SoomoaChar : MonoBehaviour
 
     public void SetScore1()
     {
-        // SetDefault clears any face left by an earlier call, so only this face's parts are shown.
+        // SetDefault clears any face left by an earlier call, so only this face's parts are shown,
+        // and an earlier score loop is stopped, so only this one runs.
         SetDefault();
-        StartCoroutine(SetScore1_1());
+        if (scoreAni != null) {
+            StopCoroutine(scoreAni);
+        }
+        scoreAni = StartCoroutine(SetScore1_1());
     }
 
     // 오픈, 클로즈 작별(보드가 blur되면서 자동으로 close되어있을 수 있으니 자연스러운 이미지를 위해서 조금 느리게 설정해준다.
@@ -214,7 +230,10 @@ public class SoomoaChar : MonoBehaviour
     public void SetScore2()
     {
         SetDefault();
-        StartCoroutine(SetScore2_1());
+        if (scoreAni != null) {
+            StopCoroutine(scoreAni);
+        }
+        scoreAni = StartCoroutine(SetScore2_1());
     }
 
     IEnumerator SetScore2_1()
@@ -357,11 +376,12 @@ public class SoomoaChar : MonoBehaviour
         eye[5].SetActive(true);
         mouse[0].SetActive(false);
         mouse[5].SetActive(true);
+        isDefault = false;
 
         yield return new WaitForSeconds(5f);
 
-        // If a score loop began during the 5 s, that loop owns the face and resets it itself.
-        if (!animating) {
+        // Only this idle face is reset: a face set during the 5 s cleared it and stays.
+        if (!animating && eye[5].activeSelf) {
             SetDefault();
         }
     }
@@ -383,10 +403,11 @@ public class SoomoaChar : MonoBehaviour
         eye[6].SetActive(true);
         mouse[0].SetActive(false);
         mouse[7].SetActive(true);
+        isDefault = false;
 
         yield return new WaitForSeconds(5f);
 
-        if (!animating) {
+        if (!animating && eye[6].activeSelf) {
             SetDefault();
         }
     }
@@ -408,10 +429,11 @@ public class SoomoaChar : MonoBehaviour
         eye[8].SetActive(true);
         mouse[0].SetActive(false);
         mouse[10].SetActive(true);
+        isDefault = false;
 
         yield return new WaitForSeconds(5f);
 
-        if (!animating) {
+        if (!animating && eye[8].activeSelf) {
             SetDefault();
         }
 
@@ -422,6 +444,7 @@ public class SoomoaChar : MonoBehaviour
 
     public void Highscore()
     {
+        SetDefault();
         eye[0].SetActive(false);
         eye[3].SetActive(true);
         mouse[0].SetActive(false);
@@ -431,6 +454,7 @@ public class SoomoaChar : MonoBehaviour
 
     public void ResultSingle()
     {
+        SetDefault();
         mouse[0].SetActive(false);
         mouse[3].SetActive(true);
         isDefault = false;

@@ -233,6 +233,13 @@ public class BoardTests
 		Assert.True(a1.mouse[1].activeSelf && a2.mouse[9].activeSelf);
 		Play.Then("wait 4");
 		Assert.True(a1.mouse[0].activeSelf && a2.mouse[0].activeSelf);
+		// a give-up while both idle faces show: the end faces replace them and stay
+		Play.Run(VS + ";wait 21;click Game/GiveupButton;click Game/Giveup/Yes;wait 2", Prefs);
+		a1 = P(0).avatar;
+		a2 = P(1).avatar;
+		Assert.True(a1.eye[2].activeSelf && !a1.eye[8].activeSelf && !a1.mouse[10].activeSelf && a2.eye[1].activeSelf && !a2.eye[6].activeSelf);
+		Play.Then("wait 5");
+		Assert.True(a1.eye[2].activeSelf && a1.mouse[2].activeSelf && a2.eye[1].activeSelf && a2.mouse[1].activeSelf);
 	}
 
 	// ---- the rules ----
