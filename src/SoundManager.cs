@@ -114,10 +114,10 @@ public class SoundManager : Singleton<SoundManager>
                         ANAMusic.play(bgmID, null);
                         ANAMusic.setVolume(bgmID, 0.7f, -1);
                     }
+
+                    isBGMPlay = true;
                 }
             }
-
-            isBGMPlay = true;
         }
     }
 
@@ -167,8 +167,9 @@ public class SoundManager : Singleton<SoundManager>
     void Update()
     {
         // waiting is cleared inside the coroutine, so each call starts only one coroutine instead
-        // of one per frame.
+        // of one per frame; an earlier wait is stopped, so the time counts from the latest call.
         if (pauseAndPlay && waiting) {
+            StopAllCoroutines();
             StartCoroutine(PauseAndPlay());
         }
 
@@ -184,9 +185,9 @@ public class SoundManager : Singleton<SoundManager>
                 v = currTime / GlobalDefine.bgmResumeTime;
             }
 
-            // Linear fade from the minimum to full volume: with a minimum of 0.2 and v of 0.5, the
-            // volume is 0.6.
-            float w = GlobalDefine.bgmMinVolumeWhenEndGame + (1 - GlobalDefine.bgmMinVolumeWhenEndGame) * v;
+            // Linear fade from the minimum to the playing volume 0.7 set in PlayBGM: with a minimum
+            // of 0.2 and v of 0.5, the volume is 0.45.
+            float w = GlobalDefine.bgmMinVolumeWhenEndGame + (0.7f - GlobalDefine.bgmMinVolumeWhenEndGame) * v;
 
             ANAMusic.setVolume(bgmID, w, -1);
         }

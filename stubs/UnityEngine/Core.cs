@@ -137,6 +137,7 @@ namespace UnityEngine
 		// runs to its first yield at once
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 		public void StopCoroutine(Coroutine routine) { routine.done = true; Host.coroutines.Remove(routine); }
+		public void StopAllCoroutines() { Host.StopCoroutines(this); }
 	}
 
 	public class Collider : Component
