@@ -45,6 +45,7 @@ public class GoogleAdsManager : Singleton<GoogleAdsManager> {
 	}
 
 	public void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args) {
+		bannerView.Destroy();
 		bannerView = null;
 	}
 
@@ -108,7 +109,7 @@ public class GoogleAdsManager : Singleton<GoogleAdsManager> {
 			return;
 		}
 
-		if (interstitialAd != null) {
+		if (interstitialAd != null && interstitialAd.IsLoaded()) {
 			SocialAPI._myObject.loading.SetActive (true);
 
 			videoCallback = _callback;

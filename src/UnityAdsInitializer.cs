@@ -13,7 +13,7 @@ public class UnityAdsInitializer : MonoBehaviour
     void Start()
     {
         string gameId = null;
-            gameId = androidGameId;
+        gameId = (Application.platform == RuntimePlatform.IPhonePlayer) ? iosGameId : androidGameId;
 
         // Initializes only on supported platforms, and only once, even if Start runs again.
         if (Advertisement.isSupported)
@@ -21,7 +21,7 @@ public class UnityAdsInitializer : MonoBehaviour
             if (!Advertisement.isInitialized)
             {
                 Debug.Log("Initialize Unity Ads...");
-                Advertisement.Initialize(gameId, false);
+                Advertisement.Initialize(gameId, testMode);
             }
         }
     }

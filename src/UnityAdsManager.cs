@@ -132,8 +132,8 @@ public class UnityAdsManager : Singleton<UnityAdsManager> {
                     videoCallback();
                 }
                 break;
-            // A skipped interstitial still runs the follow-up action. The rewarded handler does
-            // not, so its reward needs a full watch.
+            // A skipped or failed interstitial still runs the follow-up action. The rewarded
+            // handler does not, so its reward needs a full watch.
             case ShowResult.Skipped:
                 Debug.LogWarning("Video was skipped.");
                 if (videoCallback != null) {
@@ -142,6 +142,9 @@ public class UnityAdsManager : Singleton<UnityAdsManager> {
                 break;
             case ShowResult.Failed:
                 Debug.LogError("Video failed to show.");
+                if (videoCallback != null) {
+                    videoCallback();
+                }
                 break;
         }
     }

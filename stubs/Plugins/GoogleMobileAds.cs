@@ -1,4 +1,4 @@
-// Stands in for the Google ad service: the banner loads at once, the interstitial shows and closes at once.
+// Stands in for the Google ad service: the banner and the interstitial load at once, the interstitial shows and closes at once.
 using System;
 using UnityEngine;
 
@@ -39,10 +39,13 @@ namespace GoogleMobileAds.Api {
 	public class InterstitialAd {
 		public event EventHandler<EventArgs> OnAdClosed;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+		bool loaded;
 
 		public InterstitialAd(string adUnitId) { }
 
-		public void LoadAd(AdRequest request) { }
+		public void LoadAd(AdRequest request) { loaded = true; }
+
+		public bool IsLoaded() { return loaded; }
 
 		public void Show() {
 			Debug.Log("interstitial shown");
