@@ -944,7 +944,7 @@ public class Block : MonoBehaviour
     /// Scoring for a freshly placed number. With nothing scored the turn passes at once and input
     /// is released here, since no coroutine will do it.
     /// </summary>
-    public void CkechScoreForPuttedBlock()
+    public void CheckScoreForPutBlock()
     {
         lstEffectElement.Clear();
         dicEffectElement.Clear();

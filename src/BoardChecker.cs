@@ -606,12 +606,12 @@ public class BoardChecker
         // Left
         if (bi.x > 0)
         {
-            int neihborIndex = CheckBoundedNeighbor(-1, 0, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
+            int neighborIndex = CheckBoundedNeighbor(-1, 0, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
-            if (neihborIndex >= 0)
+            if (neighborIndex >= 0)
             {
-                _lastSearchNeighborBlockInfo = lstBlockInfo[neihborIndex];
-                lstNeighborBlockInfo.Add(neihborIndex);
+                _lastSearchNeighborBlockInfo = lstBlockInfo[neighborIndex];
+                lstNeighborBlockInfo.Add(neighborIndex);
                 FindNeighbor(ref lstBlockInfo, ref lstNeighborBlockInfo, ref _lastSearchNeighborBlockInfo);
             }
         }
@@ -619,12 +619,12 @@ public class BoardChecker
         // left top
         if (bi.x > 0 && bi.y < GlobalDefine.yCount - 1)
         {
-            int neihborIndex = CheckBoundedNeighbor(-1, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
+            int neighborIndex = CheckBoundedNeighbor(-1, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
-            if (neihborIndex >= 0)
+            if (neighborIndex >= 0)
             {
-                _lastSearchNeighborBlockInfo = lstBlockInfo[neihborIndex];
-                lstNeighborBlockInfo.Add(neihborIndex);
+                _lastSearchNeighborBlockInfo = lstBlockInfo[neighborIndex];
+                lstNeighborBlockInfo.Add(neighborIndex);
                 FindNeighbor(ref lstBlockInfo, ref lstNeighborBlockInfo, ref _lastSearchNeighborBlockInfo);
             }
         }
@@ -632,12 +632,12 @@ public class BoardChecker
         // Top
         if (bi.y < GlobalDefine.yCount - 1)
         {
-            int neihborIndex = CheckBoundedNeighbor(0, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
+            int neighborIndex = CheckBoundedNeighbor(0, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
-            if (neihborIndex >= 0)
+            if (neighborIndex >= 0)
             {
-                _lastSearchNeighborBlockInfo = lstBlockInfo[neihborIndex];
-                lstNeighborBlockInfo.Add(neihborIndex);
+                _lastSearchNeighborBlockInfo = lstBlockInfo[neighborIndex];
+                lstNeighborBlockInfo.Add(neighborIndex);
                 FindNeighbor(ref lstBlockInfo, ref lstNeighborBlockInfo, ref _lastSearchNeighborBlockInfo);
             }
         }
@@ -645,12 +645,12 @@ public class BoardChecker
         // Top right
         if (bi.x < GlobalDefine.xCount - 1 && bi.y < GlobalDefine.yCount - 1)
         {
-            int neihborIndex = CheckBoundedNeighbor(1, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
+            int neighborIndex = CheckBoundedNeighbor(1, 1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
-            if (neihborIndex >= 0)
+            if (neighborIndex >= 0)
             {
-                _lastSearchNeighborBlockInfo = lstBlockInfo[neihborIndex];
-                lstNeighborBlockInfo.Add(neihborIndex);
+                _lastSearchNeighborBlockInfo = lstBlockInfo[neighborIndex];
+                lstNeighborBlockInfo.Add(neighborIndex);
                 FindNeighbor(ref lstBlockInfo, ref lstNeighborBlockInfo, ref _lastSearchNeighborBlockInfo);
             }
         }
@@ -658,12 +658,12 @@ public class BoardChecker
         // Right
         if (bi.x < GlobalDefine.xCount - 1)
         {
-            int neihborIndex = CheckBoundedNeighbor(1, 0, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
+            int neighborIndex = CheckBoundedNeighbor(1, 0, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
-            if (neihborIndex >= 0)
+            if (neighborIndex >= 0)
             {
-                _lastSearchNeighborBlockInfo = lstBlockInfo[neihborIndex];
-                lstNeighborBlockInfo.Add(neihborIndex);
+                _lastSearchNeighborBlockInfo = lstBlockInfo[neighborIndex];
+                lstNeighborBlockInfo.Add(neighborIndex);
                 FindNeighbor(ref lstBlockInfo, ref lstNeighborBlockInfo, ref _lastSearchNeighborBlockInfo);
             }
         }
@@ -671,12 +671,12 @@ public class BoardChecker
         // Right bottom
         if (bi.x < GlobalDefine.xCount - 1 && bi.y > 0)
         {
-            int neihborIndex = CheckBoundedNeighbor(1, -1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
+            int neighborIndex = CheckBoundedNeighbor(1, -1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
-            if (neihborIndex >= 0)
+            if (neighborIndex >= 0)
             {
-                _lastSearchNeighborBlockInfo = lstBlockInfo[neihborIndex];
-                lstNeighborBlockInfo.Add(neihborIndex);
+                _lastSearchNeighborBlockInfo = lstBlockInfo[neighborIndex];
+                lstNeighborBlockInfo.Add(neighborIndex);
                 FindNeighbor(ref lstBlockInfo, ref lstNeighborBlockInfo, ref _lastSearchNeighborBlockInfo);
             }
         }
@@ -684,12 +684,12 @@ public class BoardChecker
         // Bottom
         if (bi.y > 0)
         {
-            int neihborIndex = CheckBoundedNeighbor(0, -1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
+            int neighborIndex = CheckBoundedNeighbor(0, -1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
-            if (neihborIndex >= 0)
+            if (neighborIndex >= 0)
             {
-                _lastSearchNeighborBlockInfo = lstBlockInfo[neihborIndex];
-                lstNeighborBlockInfo.Add(neihborIndex);
+                _lastSearchNeighborBlockInfo = lstBlockInfo[neighborIndex];
+                lstNeighborBlockInfo.Add(neighborIndex);
                 FindNeighbor(ref lstBlockInfo, ref lstNeighborBlockInfo, ref _lastSearchNeighborBlockInfo);
             }
         }
@@ -697,12 +697,12 @@ public class BoardChecker
         // Bottom left
         if (bi.x > 0 && bi.y > 0)
         {
-            int neihborIndex = CheckBoundedNeighbor(-1, -1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
+            int neighborIndex = CheckBoundedNeighbor(-1, -1, ref lstBlockInfo, ref lstNeighborBlockInfo, ref bi);
 
-            if (neihborIndex >= 0)
+            if (neighborIndex >= 0)
             {
-                _lastSearchNeighborBlockInfo = lstBlockInfo[neihborIndex];
-                lstNeighborBlockInfo.Add(neihborIndex);
+                _lastSearchNeighborBlockInfo = lstBlockInfo[neighborIndex];
+                lstNeighborBlockInfo.Add(neighborIndex);
                 FindNeighbor(ref lstBlockInfo, ref lstNeighborBlockInfo, ref _lastSearchNeighborBlockInfo);
             }
         }

@@ -168,7 +168,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
         // The no-ads product has been purchased by this user.
         if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_NO_ADS, StringComparison.Ordinal))
         {
-			SocialAPI.SendAchiveComplete("CgkIz7r587kaEAIQEw");
+			SocialAPI.SendAchievementComplete("CgkIz7r587kaEAIQEw");
 
             Record.SetNoAds(1);
 
@@ -181,7 +181,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
         // Or ... a non-consumable product has been purchased by this user.
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_DOUBLE_ITEM, StringComparison.Ordinal))
         {
-			SocialAPI.SendAchiveComplete("CgkIz7r587kaEAIQFA");
+			SocialAPI.SendAchievementComplete("CgkIz7r587kaEAIQFA");
 
             Record.SetDoubleItem(1);
 

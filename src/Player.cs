@@ -70,7 +70,7 @@ public class Player : MonoBehaviour {
 		b.turn = turn;
 		ColorManager.UpdateNumberBlock(b.gameObject, number - 1, GetColor());
 		gm.lstBlocks[index] = b;
-		b.CkechScoreForPuttedBlock();
+		b.CheckScoreForPutBlock();
 	}
 
 	/// <summary>

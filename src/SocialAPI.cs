@@ -17,7 +17,7 @@ public class SocialAPI : MonoBehaviour {
 		});
 	}
 
-	public static void SendAchiveComplete(string id) {
+	public static void SendAchievementComplete(string id) {
 		Social.ReportProgress(id, 100.0, (bool success) => {
 			Debug.Log("Achievement " + id + (success ? " reported" : " not reported"));
 		});
