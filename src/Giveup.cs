@@ -28,12 +28,12 @@ public class Giveup : MonoBehaviour {
 		Singleton<BackButton>.Instance.backEvent = oldEvent;
 		Singleton<SoundManager>.Instance.PlaySound ("button");
 		if (SingletonDestroy<GameManager>.Instance.IsAbleToGiveup()) {
-			SingletonDestroy<GameManager>.Instance.player[0].GiveupEffect(Giveup2);
+			SingletonDestroy<GameManager>.Instance.player[0].GiveupEffect(OnGiveupEffectEnd);
 		}
 		gameObject.SetActive (false);
 	}
 
-	public void Giveup2() {
+	public void OnGiveupEffectEnd() {
 		SingletonDestroy<GameManager>.Instance.EndGame (true);
 	}
 

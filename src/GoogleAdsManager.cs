@@ -5,7 +5,7 @@ using GoogleMobileAds.Api;
 public class GoogleAdsManager : Singleton<GoogleAdsManager> {
 	BannerView bannerView;
 	private string adUnitId = "ca-app-pub-0000000000000000/0000000000";
-	private string adUnitId2 = "ca-app-pub-0000000000000000/1111111111";
+	private string interstitialAdUnitId = "ca-app-pub-0000000000000000/1111111111";
 	private string app_id = "ca-app-pub-0000000000000000~0000000000";
 	
 	public bool init = false;
@@ -69,7 +69,7 @@ public class GoogleAdsManager : Singleton<GoogleAdsManager> {
 	}
 
 	private void InitInterstitial() {
-		interstitialAd = new InterstitialAd(adUnitId2);
+		interstitialAd = new InterstitialAd(interstitialAdUnitId);
 		
 		if(interstitialAd != null) {
 			AdRequest request = new AdRequest.Builder()

@@ -218,9 +218,9 @@ public class SoomoaChar : MonoBehaviour
             yield return new WaitForSeconds(0.2f);
             if (animating) {
                 index = (index + 1) % 2;
-                int temp = (index + 1) % 2;
+                int other = (index + 1) % 2;
                 mouse[index + 1].SetActive(true);
-                mouse[temp + 1].SetActive(false);
+                mouse[other + 1].SetActive(false);
             }
         }
 
@@ -252,9 +252,9 @@ public class SoomoaChar : MonoBehaviour
             yield return new WaitForSeconds(0.2f);
             if (animating) {
                 index = (index + 1) % 2;
-                int temp = (index + 1) % 2;
+                int other = (index + 1) % 2;
                 mouse[index].SetActive(true);
-                mouse[temp].SetActive(false);
+                mouse[other].SetActive(false);
             }
         }
 

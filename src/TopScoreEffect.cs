@@ -37,24 +37,24 @@ public class TopScoreEffect : MonoBehaviour
         // 어쩔 수 없이 1프레임 대기해준다. yield return null 을 해주어야지 1프레임 대기한다.
         // waitforseconds는 timescale을 따라가버림.
         {
-            UITexture temp;
+            UITexture background;
 
             // Blue uses blue shades and any other color uses orange-red. Each set goes from light
             // in backgrounds[0] to dark in backgrounds[2].
             if (GlobalDefine.playerColor == PlayerColor.BLUE) {
-                temp = backgrounds[0].GetComponent<UITexture>();
-                temp.color = new Color(85/255f, 201/255f, 242/255f);
-                temp = backgrounds[1].GetComponent<UITexture>();
-                temp.color = new Color(37 / 255f, 166 / 255f, 221 / 255f);
-                temp = backgrounds[2].GetComponent<UITexture>();
-                temp.color = new Color(26/255f, 117/255f, 184/255f);
+                background = backgrounds[0].GetComponent<UITexture>();
+                background.color = new Color(85/255f, 201/255f, 242/255f);
+                background = backgrounds[1].GetComponent<UITexture>();
+                background.color = new Color(37 / 255f, 166 / 255f, 221 / 255f);
+                background = backgrounds[2].GetComponent<UITexture>();
+                background.color = new Color(26/255f, 117/255f, 184/255f);
             } else {
-                temp = backgrounds[2].GetComponent<UITexture>();
-                temp.color = new Color(234 / 255f, 59 / 255f, 31 / 255f);
-                temp = backgrounds[1].GetComponent<UITexture>();
-                temp.color = new Color(1, 125 / 255f, 97 / 255f);
-                temp = backgrounds[0].GetComponent<UITexture>();
-                temp.color = new Color(1, 189 / 255f, 157 / 255f);
+                background = backgrounds[2].GetComponent<UITexture>();
+                background.color = new Color(234 / 255f, 59 / 255f, 31 / 255f);
+                background = backgrounds[1].GetComponent<UITexture>();
+                background.color = new Color(1, 125 / 255f, 97 / 255f);
+                background = backgrounds[0].GetComponent<UITexture>();
+                background.color = new Color(1, 189 / 255f, 157 / 255f);
             }
 
             yield return new WaitForSeconds(0.5f);

@@ -26,11 +26,11 @@ public class Tutorial : MonoBehaviour {
 	private List<TutorialInfo> lstTutorialInfo0 = new List<TutorialInfo> ();
 	private List<TutorialInfo> lstTutorialInfo1 = new List<TutorialInfo> ();
 	private List<TutorialInfo> lstTutorialInfo2 = new List<TutorialInfo> ();
-	private List<TutorialInfo> lstTutorialInfo22 = new List<TutorialInfo> ();
-	private List<TutorialInfo> lstTutorialInfo32 = new List<TutorialInfo> ();
-	private List<TutorialInfo> lstTutorialInfo42 = new List<TutorialInfo> ();
-	private List<TutorialInfo> lstTutorialInfo52 = new List<TutorialInfo> ();
-	private List<TutorialInfo> lstTutorialInfo62 = new List<TutorialInfo> ();
+	private List<TutorialInfo> lstTutorialInfoAI2 = new List<TutorialInfo> ();
+	private List<TutorialInfo> lstTutorialInfoAI3 = new List<TutorialInfo> ();
+	private List<TutorialInfo> lstTutorialInfoAI4 = new List<TutorialInfo> ();
+	private List<TutorialInfo> lstTutorialInfoAI5 = new List<TutorialInfo> ();
+	private List<TutorialInfo> lstTutorialInfoAI6 = new List<TutorialInfo> ();
 
 	/// <summary>
 	/// Player scripts exist only for lessons 0 to 2, while board and opponent lists run from 0 to
@@ -65,11 +65,11 @@ public class Tutorial : MonoBehaviour {
 		// For lesson 2, the player's six taps and the opponent's six taps together cover all
 		// twelve input cells of its board once each.
 		AddTutorialInfo2 (ref lstTutorialInfo2);
-		AddTutorialInfo22 (ref lstTutorialInfo22);
-		AddTutorialInfo32 (ref lstTutorialInfo32);
-		AddTutorialInfo42 (ref lstTutorialInfo42);
-		AddTutorialInfo52 (ref lstTutorialInfo52);
-		AddTutorialInfo62 (ref lstTutorialInfo62);
+		AddTutorialInfoAI2 (ref lstTutorialInfoAI2);
+		AddTutorialInfoAI3 (ref lstTutorialInfoAI3);
+		AddTutorialInfoAI4 (ref lstTutorialInfoAI4);
+		AddTutorialInfoAI5 (ref lstTutorialInfoAI5);
+		AddTutorialInfoAI6 (ref lstTutorialInfoAI6);
 
 		currTutorial = 0;
 		currTutorialAI = 0;
@@ -106,11 +106,11 @@ public class Tutorial : MonoBehaviour {
 		// entry as having no steps.
 		lstAllTutorialsAI.Add (null);
 		lstAllTutorialsAI.Add (null);
-		lstAllTutorialsAI.Add (lstTutorialInfo22);
-		lstAllTutorialsAI.Add (lstTutorialInfo32);
-		lstAllTutorialsAI.Add (lstTutorialInfo42);
-		lstAllTutorialsAI.Add (lstTutorialInfo52);
-		lstAllTutorialsAI.Add (lstTutorialInfo62);
+		lstAllTutorialsAI.Add (lstTutorialInfoAI2);
+		lstAllTutorialsAI.Add (lstTutorialInfoAI3);
+		lstAllTutorialsAI.Add (lstTutorialInfoAI4);
+		lstAllTutorialsAI.Add (lstTutorialInfoAI5);
+		lstAllTutorialsAI.Add (lstTutorialInfoAI6);
 
 		lstAllTutorialBlocks.Add (lstTutorialBlock0);
 		lstAllTutorialBlocks.Add (lstTutorialBlock1);
@@ -312,7 +312,7 @@ public class Tutorial : MonoBehaviour {
 		AddInfo (lst, false, 5, 2, MOVE_DIR.TOP);
 	}
 
-	private void AddTutorialInfo22 (ref List<TutorialInfo> lst) {
+	private void AddTutorialInfoAI2 (ref List<TutorialInfo> lst) {
 		AddInfo (lst, true, 2, 2, MOVE_DIR.LEFT);
 		AddInfo (lst, true, 0, 4, MOVE_DIR.LEFT);
 		AddInfo (lst, true, 5, 7, MOVE_DIR.LEFT);
@@ -327,19 +327,19 @@ public class Tutorial : MonoBehaviour {
 	/// <summary>
 	/// Lessons 3 to 6 each script one opponent tap on an input cell of that lesson's board.
 	/// </summary>
-	private void AddTutorialInfo32 (ref List<TutorialInfo> lst) {
+	private void AddTutorialInfoAI3 (ref List<TutorialInfo> lst) {
 		AddInfo (lst, true, 4, 4, MOVE_DIR.LEFT);
 	}
 
-	private void AddTutorialInfo42 (ref List<TutorialInfo> lst) {
+	private void AddTutorialInfoAI4 (ref List<TutorialInfo> lst) {
 		AddInfo (lst, true, 4, 3, MOVE_DIR.LEFT);
 	}
 
-	private void AddTutorialInfo52 (ref List<TutorialInfo> lst) {
+	private void AddTutorialInfoAI5 (ref List<TutorialInfo> lst) {
 		AddInfo (lst, true, 2, 6, MOVE_DIR.LEFT);
 	}
 
-	private void AddTutorialInfo62 (ref List<TutorialInfo> lst) {
+	private void AddTutorialInfoAI6 (ref List<TutorialInfo> lst) {
 		AddInfo (lst, true, 3, 4, MOVE_DIR.LEFT);
 	}
 

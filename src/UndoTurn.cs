@@ -20,7 +20,7 @@ public class UndoTurn : MonoBehaviour {
 	/// <summary>
 	/// Holds every board cell for both players, in row-major order: index = x + y * xCount.
 	/// </summary>
-	List<BlockInfo> lstPlayer1 = new List<BlockInfo>();
+	List<BlockInfo> lstBlockInfo = new List<BlockInfo>();
 
 	[HideInInspector]
 	public bool used;
@@ -64,7 +64,7 @@ public class UndoTurn : MonoBehaviour {
 
 		// Nothing happens unless a snapshot covers the whole board, for example after Reset or
 		// before the first SaveTurn.
-		if(lstPlayer1.Count != GlobalDefine.xCount * GlobalDefine.yCount)
+		if(lstBlockInfo.Count != GlobalDefine.xCount * GlobalDefine.yCount)
 			return;
 
 		Player player1 = SingletonDestroy<GameManager>.Instance.player[0];
@@ -138,7 +138,7 @@ public class UndoTurn : MonoBehaviour {
 			for(int x = 0; x < GlobalDefine.xCount; x++)
 			{
 				int idx = x + y * GlobalDefine.xCount;
-				BlockInfo blockInfo = lstPlayer1[idx];
+				BlockInfo blockInfo = lstBlockInfo[idx];
 
 				switch(blockInfo.blockType)
 				{
@@ -206,23 +206,23 @@ public class UndoTurn : MonoBehaviour {
 		scorePlayer2 = player2_.score;
 		numberCountPlayer2 = player2_.numberCount;
 
-		lstPlayer1.Clear();
+		lstBlockInfo.Clear();
 		// only scores made after this snapshot are taken back
 		lstScorePlayer1.Clear();
 		lstScorePlayer2.Clear();
 
 		for(int i = 0; i < SingletonDestroy<GameManager>.Instance.lstBlocks.Count; i++)
 		{
-			Block blockInfo = SingletonDestroy<GameManager>.Instance.lstBlocks[i];
+			Block block = SingletonDestroy<GameManager>.Instance.lstBlocks[i];
 
-			 BlockInfo block1;
-			 block1.blockType = blockInfo.blockType;
-			 block1.turn = blockInfo.turn;
-			 block1.number = blockInfo.number;
+			 BlockInfo blockInfo;
+			 blockInfo.blockType = block.blockType;
+			 blockInfo.turn = block.turn;
+			 blockInfo.number = block.number;
 
-			 lstPlayer1.Add(block1);
+			 lstBlockInfo.Add(blockInfo);
 
-			 int idx = blockInfo.posX + blockInfo.posY * GlobalDefine.xCount;
+			 int idx = block.posX + block.posY * GlobalDefine.xCount;
 
 			 // Logs when a block's position doesn't match its list index, because OnUndoTurn
 			 // relies on that order.
@@ -238,7 +238,7 @@ public class UndoTurn : MonoBehaviour {
 	/// </summary>
 	public void Reset()
 	{
-		lstPlayer1.Clear();
+		lstBlockInfo.Clear();
 		used = false;
 	}
 }
