@@ -289,8 +289,6 @@ public class Block : MonoBehaviour
 
         float absX = Mathf.Abs(pressDir.x);
         float absY = Mathf.Abs(pressDir.y);
-        List<int> lstMoveSuccess = new List<int>();
-        List<bool> lstDuplicate = new List<bool>();
         MOVE_DIR moveDir = MOVE_DIR.LEFT;
         // The larger axis of the drag decides; a perfect diagonal goes vertical.
         if (absX > absY)
@@ -829,7 +827,6 @@ public class Block : MonoBehaviour
             yield return new WaitForSeconds(2.5f);
         }
 
-        waitTime = 0;
         waitTime = HidePushSprite();
         yield return new WaitForSeconds(waitTime);
 
@@ -1412,9 +1409,8 @@ public class Block : MonoBehaviour
     /// </summary>
     public void OnPushTweenEnd()
     {
-        Block b = this.gameObject.GetComponent<Block>();
         TweenPosition tp = this.GetComponent<TweenPosition>();
-        b.transform.localPosition = tp.from;
+        this.transform.localPosition = tp.from;
         tp.RemoveOnFinished(new EventDelegate(OnPushTweenEnd));
     }
 

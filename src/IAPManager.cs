@@ -127,7 +127,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
                 Debug.Log("RestorePurchases continuing: " + result + ". If no further messages, no purchases available to restore.");
 				if(result == true) {
 					GameObject uiRestore = (GameObject)Resources.Load ("Prefabs/UIRestoreSuccessfully");
-					GameObject restoreSucc = Instantiate(uiRestore);
+					Instantiate(uiRestore);
 				}
             });
         }

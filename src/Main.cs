@@ -269,8 +269,6 @@ public class Main : MonoBehaviour {
 		bw.Write (100);
 		
 		// highscore
-		int highScore = Record.GetHighScore ();
-		
 		bw.Write (900);//기록 완성
 		
 		// recrod
@@ -283,9 +281,6 @@ public class Main : MonoBehaviour {
 		bw.Write (l);
 		bw.Write (d);
 		
-		int tutorial = Record.GetTutorialCount ();
-		int aiGame = Record.GetAIGameCount ();
-		int playerColor = Record.GetPlayerColor ();
 		bw.Write (6);
 		
 		bw.Write (0);

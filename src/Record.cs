@@ -78,8 +78,7 @@ public class Record {
 
 	public static int GetTutorialCount()
 	{
-        int count = PlayerPrefs.GetInt(GlobalDefine.TUTORIAL_COUNT, 0);
-		return count;
+		return PlayerPrefs.GetInt(GlobalDefine.TUTORIAL_COUNT, 0);
 	}
 
 	public static void SetTutorialCount(int count)
@@ -318,8 +317,7 @@ public class Record {
 	/// </summary>
 	public static float GetOfflineTime()
 	{
-		float data = PlayerPrefs.GetFloat(GlobalDefine.OFFLINE_TIME, GlobalDefine.offlineTime);
-		return data;
+		return PlayerPrefs.GetFloat(GlobalDefine.OFFLINE_TIME, GlobalDefine.offlineTime);
 	}
 
 	/// <summary>
@@ -339,8 +337,7 @@ public class Record {
 	public static string GetQuitTime()
 	{
 		string t = DateTime.Now.ToBinary().ToString();
-		string data = PlayerPrefs.GetString(GlobalDefine.QUIT_TIME, t);
-		return data;
+		return PlayerPrefs.GetString(GlobalDefine.QUIT_TIME, t);
 	}
 
 	public static void SetReview(int _check)
@@ -350,8 +347,7 @@ public class Record {
 
 	public static int GetReview()
 	{
-		int data = PlayerPrefs.GetInt(GlobalDefine.REVIEW_CHECK,0);
-		return data;
+		return PlayerPrefs.GetInt(GlobalDefine.REVIEW_CHECK,0);
 	}
 
 	public static int GetShowTurnGuide20()

@@ -86,7 +86,6 @@ public class SelectItemUI : MonoBehaviour {
 		{
 			foreach(ItemSelectUI p1 in player1ItemUI)
 			{
-				ItemType curIT = (ItemType)Record.GetItem0();
 				p1.isSelected = false;
 			}
 			foreach(ItemSelectUI p1 in player1ItemUI)
@@ -168,8 +167,7 @@ public class SelectItemUI : MonoBehaviour {
 		// highScore is optional, so screens without the label skip it.
 		if(highScore != null)
 		{
-			int score = Record.GetHighScore();
-			highScore.text = score.ToString();
+			highScore.text = Record.GetHighScore().ToString();
 		}
 			
 

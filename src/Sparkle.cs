@@ -22,12 +22,11 @@ public class Sparkle : MonoBehaviour
         while (true) {
             yield return new WaitForSeconds(0.1f);
 
-            string temp = (GlobalDefine.playerColor == PlayerColor.BLUE) ? "a" : "b";
+            string team = (GlobalDefine.playerColor == PlayerColor.BLUE) ? "a" : "b";
 
             index = (index + 1) % count;
-            int temp2 = index + 1;
 
-            sprite.spriteName = "star_r" + temp + "0" + temp2.ToString();
+            sprite.spriteName = "star_r" + team + "0" + (index + 1).ToString();
         }
     }
 }

@@ -23,7 +23,6 @@ public class SparkleTex : MonoBehaviour
             yield return new WaitForSeconds(0.1f);
 
             index = (index + 1) % textures.Length;
-            int temp2 = index + 1;
 
             tex.mainTexture = textures[index];
         }

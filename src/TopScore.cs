@@ -16,9 +16,7 @@ public class TopScore : MonoBehaviour
 
 	void OnEnable()
     {
-        int temp = Record.GetHighScore();
-
-        topScore.text = temp.ToString();
+        topScore.text = Record.GetHighScore().ToString();
 
         // Takes over the back button while this is shown. OnClose restores the earlier handler, so
         // every open must be matched by a close or that handler is lost.

@@ -106,9 +106,7 @@ public class TopScoreEffect : MonoBehaviour
 
     void OnEnable()
     {
-        int temp = Record.GetHighScore();
-
-        topScore.text = temp.ToString();
+        topScore.text = Record.GetHighScore().ToString();
     }
 
     public void OnTweenEnd()

@@ -12,8 +12,7 @@ public class UnityAdsInitializer : MonoBehaviour
     
     void Start()
     {
-        string gameId = null;
-        gameId = (Application.platform == RuntimePlatform.IPhonePlayer) ? iosGameId : androidGameId;
+        string gameId = (Application.platform == RuntimePlatform.IPhonePlayer) ? iosGameId : androidGameId;
 
         // Initializes only on supported platforms, and only once, even if Start runs again.
         if (Advertisement.isSupported)
