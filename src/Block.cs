@@ -161,7 +161,7 @@ public class Block : MonoBehaviour
             int x = lstBlockPath[i].x;
             int y = lstBlockPath[i].y;
 
-            GameObject go = GameObject.Instantiate(prefab) as GameObject;
+            GameObject go = GameObject.Instantiate(prefab);
             lstStopGuide.Add(go);
             go.transform.parent = this.transform.parent;
             go.transform.localScale = Vector3.one;
@@ -440,7 +440,7 @@ public class Block : MonoBehaviour
     {
         string path = "Prefabs/UseItem";
         GameObject prefab = (GameObject)Resources.Load(path);
-        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         go.transform.parent = SingletonDestroy<GameManager>.Instance.transform;
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
@@ -912,7 +912,7 @@ public class Block : MonoBehaviour
     {
         string path = hor ? "Prefabs/SpecularHor" : "Prefabs/SpecularVer";
         GameObject prefab = (GameObject)Resources.Load(path);
-        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         go.transform.parent = _b.transform;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = Vector3.zero;
@@ -927,7 +927,7 @@ public class Block : MonoBehaviour
     {
         string path = "Prefabs/ScoreCheck";
         GameObject prefab = (GameObject)Resources.Load(path);
-        GameObject go = GameObject.Instantiate(prefab) as GameObject;
+        GameObject go = GameObject.Instantiate(prefab);
         go.transform.parent = SingletonDestroy<GameManager>.Instance.transform;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = Vector3.zero;

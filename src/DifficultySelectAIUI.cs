@@ -49,7 +49,7 @@ public class DifficultySelectAIUI : MonoBehaviour {
 			// Lock을 해제하는 효과를 볼 수 있도록 합니다.
 			GameObject obj = Resources.Load("Prefabs/Lock") as GameObject;
 			// The effect is parented under the lock sprite so it plays where the lock icon sits.
-			GameObject lockEffect = (GameObject)Object.Instantiate(obj);
+			GameObject lockEffect = Object.Instantiate(obj);
 			lockEffect.transform.parent = check.transform;
 			lockEffect.transform.localScale = Vector3.one;
 			lockEffect.transform.localPosition = Vector3.zero;
@@ -129,7 +129,7 @@ public class DifficultySelectAIUI : MonoBehaviour {
 
 
 		// teamSprites
-		string team_str = ((int)GlobalDefine.playerColor==0)? "a" : "b";
+		string team_str = (GlobalDefine.playerColor==PlayerColor.BLUE)? "a" : "b";
 		// Only the sprite prefix and threshold are used below; hardness is set but not read here.
 		int hardness = 1;
 		float compare = 7f;

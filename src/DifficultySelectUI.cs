@@ -48,7 +48,7 @@ public class DifficultySelectUI : MonoBehaviour {
 		{
 			// Lock을 해제하는 효과를 볼 수 있도록 합니다.
 			GameObject obj = Resources.Load("Prefabs/Lock") as GameObject;
-			GameObject lockEffect = (GameObject)Object.Instantiate(obj);
+			GameObject lockEffect = Object.Instantiate(obj);
 			lockEffect.transform.parent = check.transform;
 			lockEffect.transform.localScale = Vector3.one;
 			lockEffect.transform.localPosition = Vector3.zero;
@@ -114,7 +114,7 @@ public class DifficultySelectUI : MonoBehaviour {
 
 
 		// teamSprites
-		string team_str = ((int)GlobalDefine.playerColor==0)? "a" : "b";
+		string team_str = (GlobalDefine.playerColor==PlayerColor.BLUE)? "a" : "b";
 		int hardness = 1;
 		float compare = 7f;
 		string diff = string.Empty;

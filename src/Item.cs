@@ -39,7 +39,7 @@ public class Item : MonoBehaviour {
 		if (tutorial < 30 && player.playerType != PlayerType.AI) {
 			Singleton<SoundManager>.Instance.PlaySound ("button");
 			GameObject itemProgress = (GameObject)Resources.Load ("Prefabs/ItemProgress");
-			GameObject itemProgressButton = (GameObject)Instantiate(itemProgress);
+			GameObject itemProgressButton = Instantiate(itemProgress);
 			itemProgressButton.transform.parent = this.transform;
 			itemProgressButton.transform.localScale = Vector3.one;
 

@@ -5,6 +5,6 @@ public class ItemProgressButton : MonoBehaviour {
 
 	void OnEnable() {
 		int tutorialCount = Record.GetTutorialCount ();
-		progress.fillAmount = (float)tutorialCount / 30f;
+		progress.fillAmount = tutorialCount / 30f;
 	}
 }

@@ -39,7 +39,7 @@ public class SoomoaChar : MonoBehaviour
         // Each texture gets its own material copy, so the colors set in UpdateColor tint only this
         // character and not every user of the shared material.
         foreach (UITexture t in tex) {
-            t.material = MonoBehaviour.Instantiate(t.material) as Material;
+            t.material = MonoBehaviour.Instantiate(t.material);
         }
     }
 
