@@ -63,15 +63,6 @@ public static class ColorManager {
 		UpdateWidgetColor(textures, color);
 	}
 
-	// SettingUI's elements follow the same naming.
-	public static void UpdateButtonColor2(UIButton[] buttons, PlayerColor color) {
-		UpdateButtonColor(buttons, color);
-	}
-
-	public static void UpdateSpriteColor2(UISprite[] sprites, PlayerColor color) {
-		UpdateSpriteColor(sprites, color);
-	}
-
 	// A selected item button is shown larger.
 	public static void SelectItem(GameObject go, bool selected) {
 		go.transform.localScale = selected ? new Vector3(1.1f, 1.1f, 1f) : Vector3.one;

@@ -53,8 +53,8 @@ public class SettingUI : MonoBehaviour {
 		help.transform.localPosition = new Vector3(68f, 0f, 0f);		
 		privacyPolicy.transform.localPosition = new Vector3(204f, 0f, 0f);		
 
-		ColorManager.UpdateButtonColor2(teamButtons, GlobalDefine.playerColor);
-		ColorManager.UpdateSpriteColor2(teamSprites, GlobalDefine.playerColor);		
+		ColorManager.UpdateButtonColor(teamButtons, GlobalDefine.playerColor);
+		ColorManager.UpdateSpriteColor(teamSprites, GlobalDefine.playerColor);		
 		ColorManager.UpdateWidgetColor(teamWidgets, GlobalDefine.playerColor);
 
 		UpdateUI();
