@@ -1076,7 +1076,7 @@ public class Block : MonoBehaviour
 
         TweenPosition tp = this.GetComponent<TweenPosition>();
         tp.RemoveOnFinished(new EventDelegate(OnTweenJump1));
-        float len = 100;
+        float len = GlobalDefine.blockSize;
         tweenDir = from - to;
         tweenDir.Normalize();
 
@@ -1088,8 +1088,8 @@ public class Block : MonoBehaviour
         shadow.depth = 3;
 
         tp.animationCurve = SingletonDestroy<GameManager>.Instance.moveJump;
-        // Jump legs use a fixed length of 100 instead of the real distance, so every jump leg
-        // lasts the same time whatever the board scale.
+        // Jump legs use the length of one cell instead of the real distance, so every jump leg
+        // lasts the same time.
         tp.duration = len * GlobalDefine.moveTweenSpeed * 2f;
         tp.from = from;
         tp.to = to;
@@ -1116,7 +1116,7 @@ public class Block : MonoBehaviour
 
         TweenPosition tp = this.GetComponent<TweenPosition>();
         tp.RemoveOnFinished(new EventDelegate(OnTweenJump2));
-        float len = 100;
+        float len = GlobalDefine.blockSize;
         tweenDir = from - to;
         tweenDir.Normalize();
 

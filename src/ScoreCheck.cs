@@ -118,14 +118,14 @@ public class ScoreCheck : MonoBehaviour {
 				t = backgrounds[0].GetComponent<UITexture>();
 				t.color = new Color(85.0f / 255f, 201.0f / 255f, 242.0f / 255f, 255.0f / 255f);
 				t = backgrounds[1].GetComponent<UITexture>();
-				t.color = new Color(3.0f / 255f, 168.0f / 255f, 209.0f / 255f, 255.0f / 255f);
+				t.color = GlobalDefine.blueColor;
 				t = backgrounds[2].GetComponent<UITexture>();
 				t.color = new Color(26.0f / 255f, 117.0f / 255f, 184.0f / 255f, 255.0f / 255f);
 			} else {
 				t = backgrounds[2].GetComponent<UITexture>();
 				t.color = new Color(216.0f / 255f, 58.0f / 255f, 9.0f / 255f, 255.0f / 255f);
 				t = backgrounds[1].GetComponent<UITexture>();
-				t.color = new Color(237.0f / 255f, 121.0f / 255f, 29.0f / 255f, 255.0f / 255f);
+				t.color = GlobalDefine.orangeColor;
 				t = backgrounds[0].GetComponent<UITexture>();
 				t.color = new Color(255.0f / 255f, 189.0f / 255f, 130.0f / 255f, 255.0f / 255f);
 			}

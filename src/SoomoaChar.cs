@@ -109,25 +109,25 @@ public class SoomoaChar : MonoBehaviour
     /// </summary>
     public void UpdateColor()
     {
-        Color teamColor = new Color(3/255f, 168/255f, 209/255f);
+        Color teamColor = GlobalDefine.blueColor;
         Color centerColor = Color.white;
         Color aroundColor = new Color(120/255f, 217/255f, 234/255f);
 
         if (!isPlayMenu) {
             if (playerColor == PlayerColor.ORANGE) {
-                teamColor = new Color(237/255f, 121/255f, 29/255f);
+                teamColor = GlobalDefine.orangeColor;
                 centerColor = Color.white;
                 aroundColor = new Color(1f, 188/255f, 143/255f);
             }
         } else if (isOpponent) {
             if (GlobalDefine.GetOpponentColor() == PlayerColor.ORANGE) {
-                teamColor = new Color(237/255f, 121/255f, 29/255f);
+                teamColor = GlobalDefine.orangeColor;
                 centerColor = Color.white;
                 aroundColor = new Color(1f, 188/255f, 143/255f);
             }
         } else {
             if (GlobalDefine.playerColor == PlayerColor.ORANGE) {
-                teamColor = new Color(237 / 255f, 121 / 255f, 29 / 255f);
+                teamColor = GlobalDefine.orangeColor;
                 centerColor = Color.white;
                 aroundColor = new Color(1f, 188 / 255f, 143 / 255f);
             }

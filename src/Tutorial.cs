@@ -295,7 +295,7 @@ public class Tutorial : MonoBehaviour {
 	private void AddBlockFixed2ToList (ref List<TutorialBlock> lst) {
 		int[] rows = { 0, 1, 8, 9 };
 		foreach (int row in rows) {
-			for (int x = 0; x < 7; x++)
+			for (int x = 0; x < GlobalDefine.xCount; x++)
 				AddBlock (lst, Block.BLOCK_TYPE.WALL_FIXED2, x, row);
 		}
 	}
