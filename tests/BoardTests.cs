@@ -73,10 +73,10 @@ public class BoardTests
 		return c.GetComponent<UISprite>().spriteName;
 	}
 
-	// ---- the jobs, from the menu ----
+	// ---- played from the menu ----
 
 	[Fact]
-	public void Job14_PlayersPlaceTheirNextNumberAndAPlacedLineScores()
+	public void PlayersPlaceTheirNextNumberAndAPlacedLineScores()
 	{
 		Game("iii",
 		     "iii");
@@ -92,7 +92,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void Job15_PlayersSlideOnlyTheirOwnNumbersUpToTheNextBlockOrTheEdge()
+	public void PlayersSlideOnlyTheirOwnNumbersUpToTheNextBlockOrTheEdge()
 	{
 		Game("A..#...",
 		     ".......",
@@ -111,7 +111,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void Job16_ALineScoresItsValueWithThePopupAndARepeatedValueScoresNothing()
+	public void ALineScoresItsValueWithThePopupAndARepeatedValueScoresNothing()
 	{
 		Game("i......",
 		     "12...3.");
@@ -130,7 +130,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void Job17_EachItemMovesOnceAndGreysOut()
+	public void EachItemMovesOnceAndGreysOut()
 	{
 		Game("A......",
 		     "23.....",
@@ -159,7 +159,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void Job18_UndoRestoresTheBoardAndTheScoresOnce()
+	public void UndoRestoresTheBoardAndTheScoresOnce()
 	{
 		Game("i......",
 		     "12...3.");
@@ -187,7 +187,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void Job23_TwoPeopleTakeTurnsEachWithTheirOwnItems()
+	public void TwoPeopleTakeTurnsEachWithTheirOwnItems()
 	{
 		Game("i......",
 		     "i.....1");
@@ -207,7 +207,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void Job25_BackKeyAndHomeButtonGoHome()
+	public void BackKeyAndHomeButtonGoHome()
 	{
 		Assert.Contains("VS local=", Play.Run(VS + ";key escape;wait 1;show Main/VS", Prefs));
 		Assert.Contains("VS local=", Play.Run(VS + ";click Game/HomeButton;wait 1;show Main/VS", Prefs));
@@ -215,7 +215,7 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void Job29_AvatarsWearTheirTeamsAndShowIdleAndScoreFaces()
+	public void AvatarsWearTheirTeamsAndShowIdleAndScoreFaces()
 	{
 		Game(new object[] { GlobalDefine.PLAYER_COLOR, 1, GlobalDefine.TUTORIAL_COUNT, 30 },
 		     "i......",

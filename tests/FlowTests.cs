@@ -32,7 +32,6 @@ public class FlowTests
 		return "tap " + input.posX * 100 + " " + input.posY * 100 + ";";
 	}
 
-	// job 11
 	[Fact]
 	public void At24GamesNormalAndHardOpenWithTheUnlockEffectOnceAndHardLeadsToTheItems()
 	{
@@ -47,7 +46,6 @@ public class FlowTests
 		Assert.Equal(1, Play.Pref(GlobalDefine.SHOW_UNLOCK_EFFECT_HARD));
 	}
 
-	// job 12
 	[Fact]
 	public void ItemSelectionKeepsTwoItemsShowsTheTooltipGoesBackAndPlaysWithThem()
 	{
@@ -66,7 +64,6 @@ public class FlowTests
 		Assert.Contains("text=\"3\"", output);
 	}
 
-	// job 13
 	[Fact]
 	public void LessonZeroFromACleanFileGuidesTheHandScores123AndCountsOneGame()
 	{
@@ -81,7 +78,6 @@ public class FlowTests
 		Assert.Equal(123, Play.Pref(GlobalDefine.HIGH_SCORE));
 	}
 
-	// job 19
 	[Fact]
 	public void GivingUpAnAIGamePlaysTheEffectAndRecordsALoss()
 	{
@@ -95,7 +91,6 @@ public class FlowTests
 		Assert.Equal(1, Play.Pref(GlobalDefine.AI_GAME_COUNT));
 	}
 
-	// job 20
 	[Fact]
 	public void WhenTurnsRunOutTheVideoGivesEachATurnAndClosingEndsTheGame()
 	{
@@ -112,7 +107,7 @@ public class FlowTests
 		Assert.Equal(8, Play.Pref(GlobalDefine.TUTORIAL_COUNT));
 	}
 
-	// jobs 14 and 15: the fixed walls of the frame take no input
+	// the fixed walls of the frame take no input
 	[Fact]
 	public void AFixedWallOfTheFrameIsNeitherSelectedNorMoved()
 	{
@@ -127,7 +122,7 @@ public class FlowTests
 		Assert.Same(gm.player[0], gm.currPlayer);
 	}
 
-	// jobs 20 and 25: after the video the back key goes home, not to the closed popup
+	// after the video the back key goes home, not to the closed popup
 	[Fact]
 	public void AfterTheAddTurnVideoTheBackKeyGoesHome()
 	{
@@ -137,7 +132,7 @@ public class FlowTests
 		Assert.Contains("Single local=", output);
 	}
 
-	// job 18 in a lesson played alone: the undo gives the computer no turn
+	// an undo in a lesson played alone gives the computer no turn
 	[Fact]
 	public void AnUndoInLessonOneGivesTheComputerNoTurn()
 	{
@@ -145,7 +140,7 @@ public class FlowTests
 		Assert.Equal(new[] { 7, 0 }, new[] { Play.Game.player[0].turnCount, Play.Game.player[1].turnCount });
 	}
 
-	// job 21: lesson 1 ends at its first lines, beats the stored high score, shows the effect, then the panel
+	// lesson 1 ends at its first lines, beats the stored high score, shows the effect, then the panel
 	[Fact]
 	public void LessonOneEndsAtItsLinesCountsTheGameAndShowsTheNewHighScore()
 	{
@@ -160,7 +155,6 @@ public class FlowTests
 		Assert.Equal(659, Play.Pref(GlobalDefine.HIGH_SCORE));
 	}
 
-	// job 24
 	[Fact]
 	public void DoubleItemIsUnpaidByDefaultAndAnApprovedPurchaseGivesBadgesAndTwoUses()
 	{
