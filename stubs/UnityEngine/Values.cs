@@ -23,13 +23,13 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-		public override string ToString() { return "(" + F.S(x) + ", " + F.S(y) + ", " + F.S(z) + ")"; }
+		public override string ToString() { return "(" + Format.Number(x) + ", " + Format.Number(y) + ", " + Format.Number(z) + ")"; }
 	}
 
 	public struct Vector4
 	{
 		public float x, y, z, w;
-		public override string ToString() { return "(" + F.S(x) + ", " + F.S(y) + ", " + F.S(z) + ", " + F.S(w) + ")"; }
+		public override string ToString() { return "(" + Format.Number(x) + ", " + Format.Number(y) + ", " + Format.Number(z) + ", " + Format.Number(w) + ")"; }
 	}
 
 	// only the angles are kept
@@ -47,7 +47,7 @@ namespace UnityEngine
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
-		public override string ToString() { return "RGBA(" + F.S(r) + ", " + F.S(g) + ", " + F.S(b) + ", " + F.S(a) + ")"; }
+		public override string ToString() { return "RGBA(" + Format.Number(r) + ", " + Format.Number(g) + ", " + Format.Number(b) + ", " + Format.Number(a) + ")"; }
 	}
 
 	public static class Mathf
@@ -104,8 +104,8 @@ namespace UnityEngine
 	public enum RuntimePlatform { OSXPlayer = 1, IPhonePlayer = 8, Android = 11 }
 
 	// number formatting for ToString
-	internal static class F
+	internal static class Format
 	{
-		public static string S(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
+		public static string Number(float f) { return f.ToString("0.###", CultureInfo.InvariantCulture); }
 	}
 }
