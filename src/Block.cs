@@ -531,15 +531,15 @@ public class Block : MonoBehaviour
         else
         {
             UISprite sp = this.GetComponent<UISprite>();
-            string playerColor = "d";
+            string team = "d";
             if (duplicate == false)
             {
                 PlayerColor color = ((turn == USER_TURN.WHITE) ? GlobalDefine.playerColor : GlobalDefine.GetOpponentColor());
-                playerColor = ((color == PlayerColor.BLUE) ? "a" : "b");
+                team = ((color == PlayerColor.BLUE) ? "a" : "b");
                 string active = ((_enable == true) ? "2" : "1");
                 // Sprite names are built as num_, the number, a or b for the player colour, 0,
                 // then 1 or 2 for inactive or active. Duplicates use num_d0 plus the number.
-                sp.spriteName = "num_" + number + playerColor + "0" + active;
+                sp.spriteName = "num_" + number + team + "0" + active;
             }
             else
             {

@@ -132,9 +132,9 @@ public class Record {
 		return PlayerPrefs.GetInt(GlobalDefine.LAST_DIFFICULTY,0);
 	}
 
-	public static void SetLastDifficulty(int count)
+	public static void SetLastDifficulty(int difficulty)
 	{
-		PlayerPrefs.SetInt(GlobalDefine.LAST_DIFFICULTY,count);
+		PlayerPrefs.SetInt(GlobalDefine.LAST_DIFFICULTY,difficulty);
 	}
 
 	public static int GetShowTutorialEffect()
