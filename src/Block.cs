@@ -535,7 +535,7 @@ public class Block : MonoBehaviour
             if (duplicate == false)
             {
                 PlayerColor color = ((turn == USER_TURN.WHITE) ? GlobalDefine.playerColor : GlobalDefine.GetOpponentColor());
-                team = ((color == PlayerColor.BLUE) ? "a" : "b");
+                team = ColorManager.TeamLetter(color);
                 string active = ((_enable == true) ? "2" : "1");
                 // Sprite names are built as num_, the number, a or b for the player colour, 0,
                 // then 1 or 2 for inactive or active. Duplicates use num_d0 plus the number.

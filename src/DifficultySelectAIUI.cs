@@ -129,7 +129,7 @@ public class DifficultySelectAIUI : MonoBehaviour {
 
 
 		// teamSprites
-		string team_str = (GlobalDefine.playerColor==PlayerColor.BLUE)? "a" : "b";
+		string team_str = ColorManager.TeamLetter(GlobalDefine.playerColor);
 		// Only the sprite prefix and threshold are used below; hardness is set but not read here.
 		int hardness = 1;
 		float compare = 7f;

@@ -114,7 +114,7 @@ public class DifficultySelectUI : MonoBehaviour {
 
 
 		// teamSprites
-		string team_str = (GlobalDefine.playerColor==PlayerColor.BLUE)? "a" : "b";
+		string team_str = ColorManager.TeamLetter(GlobalDefine.playerColor);
 		int hardness = 1;
 		float compare = 7f;
 		string diff = string.Empty;

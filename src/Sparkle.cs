@@ -22,7 +22,7 @@ public class Sparkle : MonoBehaviour
         while (true) {
             yield return new WaitForSeconds(0.1f);
 
-            string team = (GlobalDefine.playerColor == PlayerColor.BLUE) ? "a" : "b";
+            string team = ColorManager.TeamLetter(GlobalDefine.playerColor);
 
             index = (index + 1) % count;
 
