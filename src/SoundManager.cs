@@ -20,6 +20,7 @@ public class SoundManager : Singleton<SoundManager>
     int bgmStreamID = -1;
 
     bool isBGMPlay = false;
+    const float bgmVolume = 0.7f;	// the playing volume
 
     float currTime;
     bool resume;
@@ -112,7 +113,7 @@ public class SoundManager : Singleton<SoundManager>
 
                     if (!ANAMusic.isPlaying(bgmID)) {
                         ANAMusic.play(bgmID, null);
-                        ANAMusic.setVolume(bgmID, 0.7f, -1);
+                        ANAMusic.setVolume(bgmID, bgmVolume, -1);
                     }
 
                     isBGMPlay = true;
@@ -185,9 +186,9 @@ public class SoundManager : Singleton<SoundManager>
                 v = currTime / GlobalDefine.bgmResumeTime;
             }
 
-            // Linear fade from the minimum to the playing volume 0.7 set in PlayBGM: with a minimum
-            // of 0.2 and v of 0.5, the volume is 0.45.
-            float w = GlobalDefine.bgmMinVolumeWhenEndGame + (0.7f - GlobalDefine.bgmMinVolumeWhenEndGame) * v;
+            // Linear fade from the minimum to the playing volume: with a minimum of 0.2 and v of 0.5,
+            // the volume is 0.45.
+            float w = GlobalDefine.bgmMinVolumeWhenEndGame + (bgmVolume - GlobalDefine.bgmMinVolumeWhenEndGame) * v;
 
             ANAMusic.setVolume(bgmID, w, -1);
         }
